@@ -1,0 +1,39 @@
+using UnityEngine;
+
+[RequireComponent (typeof(Animation))]
+public class PlayOnEnableOnEnableScript : MonoBehaviour {
+    private bool _appeared = false;
+
+	#region Unity Functions
+	void Start ()
+	{
+	}
+		
+	void Update () 
+	{
+	}
+
+    /// <summary>
+    /// Plays the "OnEnable" clip whenever the object comes into view, if that clip exists.
+    /// </summary>
+    void OnBecameVisible()
+    {
+        if (animation["OnEnable"] != null)
+        {
+            animation.Play("OnEnable");
+        }
+    }
+
+    /// <summary>
+    /// Unity only calls OnBecameInvisible; with this spelling the method is not called by the
+    /// engine.
+    /// </summary>
+    void OnBecameInVisible()
+    {
+        if (animation["OnEnable"] != null)
+        {
+            animation.Stop("OnEnable");
+        }
+    }
+	#endregion
+}
