@@ -15,7 +15,7 @@ public class ChangeOrientationOnClick : MonoBehaviour
 	private void Update()
 	{
 		// Clicks count only while no menu is open.
-		if(_script.CurrentMenu == CurrentMenu.NONE)
+		if(_script.CurrentMenu == GUIScript.CurrentMenuEnum.None)
 		{
 			if(Input.GetMouseButtonDown(0) && _start)
 			{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Extensions;
 
 using PLNELibrary;
 using Mathematics.RationalNumbers;

@@ -127,8 +127,10 @@ public class DeleteOnClick : MonoBehaviour
             // TryToPlay clears _misclicked, so a miss sound is played at most once.
             if (_misclicked)
                 TryToPlay(true);
-            // Rechecks the object limit after any deletion attempt, including a miss.
-            GetComponent<GUIScriptPlay>().CheckMaxObjects(null);
+            // Closes the deletion menu; the play screen also rechecks its object limit, even after
+            // a miss.
+            if (GetComponent<GUIScript>() != null) GetComponent<GUIScript>().CurrentMenu = GUIScript.CurrentMenuEnum.None;
+            else GetComponent<GUIScriptPlay>().CheckMaxObjects(null);
             Destroy(this);
         }
         _start = true;

@@ -53,7 +53,8 @@ public class FollowMouseSnapOnGrid : MonoBehaviour
         // Starts on the z = 0 layer; this throws if no object sits at z = 0 or the ray misses that
         // plane.
         transform.position = _savedPositions[0];
-        GUIScriptPlay.ChangedSinceLastSolve = true;
+        // Both flags are static, so this marks the one the scene's screen reads.
+        GUIScript.ChangedSinceLastSolve = GUIScriptPlay.ChangedSinceLastSolve = true;
     }
 
     // Update is called once per frame

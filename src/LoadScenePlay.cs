@@ -163,7 +163,7 @@ public class LoadScenePlay : MonoBehaviour {
 			_zMax = dataroot.ZMax;
 			_zMin = dataroot.ZMin;
 			_loadTimeRatio = dataroot.loadTimeRatio;
-			GUIScriptPlay.ReAttach (dataroot.WBTree);
+			GUIScript.ReAttach (dataroot.WBTree);
 			// A snapshot of the level as loaded is written to lvl_temporary.xml, and LoadTempLevel
 			// restores from it.
 			SaveTempLevel(dataroot);
@@ -183,7 +183,7 @@ public class LoadScenePlay : MonoBehaviour {
 		if (reader != null) {
 			XmlSerializer deSerializer = new XmlSerializer(typeof(WBDataRoot));
 			WBDataRoot dataroot = (WBDataRoot)deSerializer.Deserialize(reader);
-			GUIScriptPlay.ReAttach (dataroot.WBTree);
+			GUIScript.ReAttach (dataroot.WBTree);
 		}
 		
 		reader.Close();

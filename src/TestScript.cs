@@ -52,7 +52,7 @@ public class TestScript : MonoBehaviour {
 				new List<WBForce>()
 			},0,ref currentIndex);
 			
-			WBForcesToChecker.ForcesToCheckerConverter converter = new WBForcesToChecker.ForcesToCheckerConverter();
+			WBForcesToMatrix.ForcesToMatrixConverter converter = new WBForcesToMatrix.ForcesToMatrixConverter();
 			WBSolutionChecker.SolutionCheckerAlgorithm checker = new WBSolutionChecker.SolutionCheckerAlgorithm();
 			// The converter builds the matrix that the checker then tests for a solution.
 			converter.GetMatrixFromForces(list);

@@ -19,8 +19,9 @@ public class TryToAddOnRelease : MonoBehaviour {
 		
 	    if (Input.GetKeyUp(KeyCode.Mouse0))
         { 
-	    		// On a valid placement the object stays; otherwise it is removed and the play menu
-	    		// is closed.
+	    		// On a valid placement the object stays; otherwise it is removed. Either way the menu
+	    		// of the scene's screen, GUIScript or else GUIScriptPlay, is closed.
+	    		var editor = FindSceneObjectsOfType(typeof(GUIScript)).FirstOrDefault() as GUIScript;
 	    		if(_situatedObject.Data.ReleaseOnGrid())
 				{	
 		
@@ -44,10 +45,12 @@ public class TryToAddOnRelease : MonoBehaviour {
 					// Destroy only takes effect after this frame, so the lines below still run.
 					Destroy(this);
 				
-					(GameObject.FindSceneObjectsOfType(typeof(GUIScriptPlay)).First() as GUIScriptPlay).CheckMaxObjects(gameObject);
+					if (editor != null) editor.CurrentMenu = GUIScript.CurrentMenuEnum.None;
+					else (GameObject.FindSceneObjectsOfType(typeof(GUIScriptPlay)).First() as GUIScriptPlay).CheckMaxObjects(gameObject);
 				}
 				else{
-					(GameObject.FindSceneObjectsOfType(typeof(GUIScriptPlay)).First() as GUIScriptPlay).CurrentMenu = GUIScriptPlay.CurrentMenuEnum.None;
+					if (editor != null) editor.CurrentMenu = GUIScript.CurrentMenuEnum.None;
+					else (GameObject.FindSceneObjectsOfType(typeof(GUIScriptPlay)).First() as GUIScriptPlay).CurrentMenu = GUIScriptPlay.CurrentMenuEnum.None;
 		            Destroy(gameObject);
 				}
 		}	

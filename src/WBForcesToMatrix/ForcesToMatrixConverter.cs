@@ -86,7 +86,7 @@ namespace WBForcesToMatrix
                 {
                     if (forces[solid][var].ForceObject)
                     {
-                        if (forces[solid][var].X.Min < 0)
+                        if (forces[solid][var].X.Max < 0 || forces[solid][var].X.Min < 0)
                         {
                             for (var i = 0; i < temp.Count - 1; i++)
                             {
@@ -94,7 +94,7 @@ namespace WBForcesToMatrix
                             }
                         }
 
-                        if (forces[solid][var].Y.Min < 0)
+                        if (forces[solid][var].Y.Max < 0 || forces[solid][var].Y.Min < 0)
                         {
                             for (var i = 0; i < temp.Count - 1; i++)
                             {

@@ -5,7 +5,6 @@ using WBForcesToMatrix;
 using Mathematics.RationalNumbers;
 using CaseSuppressor;
 using PLNELibrary;
-using WheelBarrowLib;
 
 namespace WBSolutionFinder
 {
