@@ -19,11 +19,9 @@ public class CreateProfileScript : MonoBehaviour {
         CurrentName = GUI.TextField(new Rect(Screen.width/2 - 100, Screen.height/ 2 - 25, 200, 50), CurrentName);
         if(GUI.Button(new Rect(Screen.width/2 - 50, Screen.height/2 + 25, 100, 50), "OK"))
         {
-            // Replaces the current profile slot with a new profile, then saves it before loading
-            // the profile scene.
-            WBProfileManager.Instance.ListOfProfiles[WBProfileManager.Instance.CurrentProfile] = new WBProfile();
-            WBProfileManager.Instance.ListOfProfiles[WBProfileManager.Instance.CurrentProfile].ProfileName = CurrentName;
-            WBProfileManager.Instance.SaveProfile();
+            // Creates the profile, its file and its folder in the chosen slot (the first one on a
+            // first launch, when none is chosen), then loads the profile scene.
+            WBProfileManager.Instance.CreateProfile(Mathf.Max(WBProfileManager.Instance.CurrentProfile, 0), CurrentName);
             Application.LoadLevel("WBProfileManagerScene");
         }
 

@@ -44,6 +44,7 @@ public class IntroductionSceneScript : MonoBehaviour {
 			if(GUI.Button(new Rect(0,0,150,20),"Quit")) Application.Quit();
 
 			if(GUI.Button(new Rect(Screen.width/2-75,Screen.height/2,150,20),"START THE GAME")) {
+				PlayerPrefs.SetInt("AlreadyLaunched", 1);
 				// A first launch goes to profile creation; later launches go to profile selection.
 				if(WBProfileManager.Instance.CheckFirstLaunch()) Application.LoadLevel("WBCreateProfileScene"); 
 				else Application.LoadLevel("WBProfileManagerScene");

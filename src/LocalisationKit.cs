@@ -151,7 +151,9 @@ public class LocalisationKit
         // The cycling order is the enumeration order of _languages.
         var newLang = GetNextLanguage(WBProfileManager.Instance.GetLang());
         TranslateAllOnScreen(WBProfileManager.Instance.GetLang(), newLang);
-        WBProfileManager.Instance.ActiveProfile.LangSetting = newLang;
+        // With no profile chosen, the choice is kept where GetLang reads it.
+        if (WBProfileManager.Instance.ActiveProfile != null) WBProfileManager.Instance.ActiveProfile.LangSetting = newLang;
+        else PlayerPrefs.SetString("Language", newLang);
         // The "id" row can be picked as a language, so step once more to move past it.
         if (newLang == "id")
         {
@@ -167,7 +169,9 @@ public class LocalisationKit
     {
         var newLang = GetPrecLanguage(WBProfileManager.Instance.GetLang());
         TranslateAllOnScreen(WBProfileManager.Instance.GetLang(), newLang);
-        WBProfileManager.Instance.ActiveProfile.LangSetting = newLang;
+        // With no profile chosen, the choice is kept where GetLang reads it.
+        if (WBProfileManager.Instance.ActiveProfile != null) WBProfileManager.Instance.ActiveProfile.LangSetting = newLang;
+        else PlayerPrefs.SetString("Language", newLang);
         if(newLang == "id"){
             PrecLanguage();
         }

@@ -46,6 +46,7 @@ public class ProfileManagerSceneScript : MonoBehaviour {
 				if(GUI.Button(new Rect(i*buttonWidth,50,150,20),listOfProfiles[i].ProfileName)){
 					// Set the choice of profile
 					WBProfileManager.Instance.CurrentProfile = i;
+					PlayerPrefs.SetInt("LastProfile", i);
 					Application.LoadLevel("WBPlayOrEditScene");
 				}
 				// Sits 65 pixels into the 150-wide name button's column, just below it.

@@ -27,8 +27,15 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		// A unit cube around the transform, scaled with it.
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		// A unit cube around the transform (a box collider's own box), scaled with it.
+		public Bounds bounds
+		{
+			get
+			{
+				BoxCollider box = this as BoxCollider;
+				return box == null ? new Bounds(transform.position, transform.lossyScale) : new Bounds(transform.position + box.center, Vector3.Scale(transform.lossyScale, box.size));
+			}
+		}
 	}
 
 	public class BoxCollider : Collider

@@ -7,7 +7,9 @@ namespace UnityEngine
 	public static class GUI
 	{
 		internal static string nextClick, nextTyped;
+		internal static int nextNth;
 		static string click, typed;
+		static int nth;
 		static List<string> drawing = new List<string>();
 		internal static List<string> drawn = new List<string>();
 		internal static bool clicked;
@@ -15,6 +17,7 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			click = nextClick;
+			nth = nextNth;
 			typed = nextTyped;
 			nextClick = nextTyped = null;
 			clicked = false;
@@ -26,7 +29,7 @@ namespace UnityEngine
 		internal static bool Button(string text)
 		{
 			drawing.Add("[" + text + "]");
-			if (click != text) return false;
+			if (click != text || --nth > 0) return false;
 			click = null;
 			clicked = true;
 			return true;

@@ -48,10 +48,12 @@ namespace UnityEngine
 			while (Time.time < end) Frame();
 		}
 
-		// Clicks the GUI control drawn with this text in the next frame; says whether one was there.
-		public static bool ClickGUI(string text)
+		// Clicks the GUI control drawn with this text in the next frame (the nth one where several
+		// are); says whether one was there.
+		public static bool ClickGUI(string text, int nth = 1)
 		{
 			GUI.nextClick = text;
+			GUI.nextNth = nth;
 			Frame();
 			return GUI.clicked;
 		}

@@ -13,6 +13,7 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 		public static float Max(params float[] values) => values.Max();
+		public static int Max(int a, int b) => Math.Max(a, b);
 		// Halves go to the even neighbour, as in the engine.
 		public static int RoundToInt(float f) => (int)MathF.Round(f);
 		// 1 for zero, as in the engine.
