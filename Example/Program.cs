@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Program
 {
 	const string Help = @"commands:
-  gui TEXT [N]      click the GUI button drawn with TEXT (the Nth one where several are)
+  gui TEXT[#N]      click the GUI button drawn with TEXT (the Nth one where several are)
   type TEXT         type TEXT into the GUI text field
   click NAME        press and release the mouse on the object NAME
   press NAME        press the mouse on the object NAME (release with: release [NAME])
@@ -39,9 +39,8 @@ public static class Program
 				case "help": Console.WriteLine(Help); continue;
 				case "quit": Application.Quit(); break;
 				case "gui":
-					int nth;
-					bool counted = nums.Length > 1 && int.TryParse(nums.Last(), out nth);
-					if (!Host.ClickGUI(counted ? rest.Substring(0, rest.LastIndexOf(' ')) : rest, counted ? int.Parse(nums.Last()) : 1))
+					int hash = rest.LastIndexOf('#');
+					if (!Host.ClickGUI(hash > 0 ? rest.Substring(0, hash) : rest, hash > 0 ? int.Parse(rest.Substring(hash + 1)) : 1))
 						Console.WriteLine("no such button");
 					break;
 				case "type": Host.TypeText(rest); break;

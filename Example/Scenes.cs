@@ -70,7 +70,7 @@ public static class Scenes
 	{
 		Obj("CreateProfile").AddComponent<CreateProfileScript>();
 		GameObject box = Obj("NameBox");
-		Add<Renderer>(box);
+		Add<Renderer>(box, r => r.material = Mat("Box"));
 		box.transform.localScale = new Vector3(6, 1, 1);
 		FocusableScript focus = Add<TextBoxContainerScript>(box).GetComponent<FocusableScript>();
 		focus._focusedMaterial = Mat("Focused");

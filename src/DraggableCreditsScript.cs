@@ -99,14 +99,14 @@ public class DraggableCreditsScript : MonoBehaviour {
 			float z = _dragZ ? _dragStartPosition.z + delta.z * _dragSpeed : transform.position.z;
 			transform.position = new Vector3(x, y, z);
 		}
-		// Leaving the range on any axis, or reaching 99% of the end, restarts the scroll; a zero
-		// distance gives a sign of 1, so that axis only checks against its begin and end values.
+		// Leaving the range on any axis, or reaching 99% of the way to the end, restarts the scroll; a
+		// zero distance gives a sign of 1, so that axis only checks against its begin and end values.
 		if (
-			Mathf.Sign(_distance.x) * transform.localPosition.x > Mathf.Sign(_distance.x) * (_endPosition.x * 0.99f) ||
+			Mathf.Sign(_distance.x) * transform.localPosition.x > Mathf.Sign(_distance.x) * (_beginPosition.x + _distance.x * 0.99f) ||
 			Mathf.Sign(_distance.x) * transform.localPosition.x < Mathf.Sign(_distance.x) * (_beginPosition.x) ||
-			Mathf.Sign(_distance.y) * transform.localPosition.y > Mathf.Sign(_distance.y) * (_endPosition.y * 0.99f) ||
+			Mathf.Sign(_distance.y) * transform.localPosition.y > Mathf.Sign(_distance.y) * (_beginPosition.y + _distance.y * 0.99f) ||
 			Mathf.Sign(_distance.y) * transform.localPosition.y < Mathf.Sign(_distance.y) * (_beginPosition.y) ||
-			Mathf.Sign(_distance.z) * transform.localPosition.z > Mathf.Sign(_distance.z) * (_endPosition.z * 0.99f) ||
+			Mathf.Sign(_distance.z) * transform.localPosition.z > Mathf.Sign(_distance.z) * (_beginPosition.z + _distance.z * 0.99f) ||
 			Mathf.Sign(_distance.z) * transform.localPosition.z < Mathf.Sign(_distance.z) * (_beginPosition.z)
 			)
 		{

@@ -40,9 +40,9 @@ public class GenerateEditLevelIconsScript : MonoBehaviour {
 
 	public void GenerateEditLevelIconAtPos(Vector3 pos,int id)
 	{
-		// Argument 2 is the profile id and argument 1 the icon index, so the path reads
-		// profileDirectory_{profile}/lvl_custom_{index}.xml.
-		string path = string.Format("{0}/profileDirectory_{2}/lvl_custom_{1}.xml",Application.persistentDataPath,id,WBProfileManager.Instance.ActiveProfile.ProfileId);
+		// Argument 2 is the profile id and argument 1 the custom level number, one more than the
+		// icon index, so the path reads profileDirectory_{profile}/lvl_custom_{index+1}.xml.
+		string path = string.Format("{0}/profileDirectory_{2}/lvl_custom_{1}.xml",Application.persistentDataPath,id+1,WBProfileManager.Instance.ActiveProfile.ProfileId);
 
         GameObject editIcon = null;
 
