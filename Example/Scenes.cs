@@ -145,8 +145,10 @@ public static class Scenes
 			s._tutorialData = (TextAsset)Resources.Load("Tutorials/tutorial_1", typeof(TextAsset));
 		});
 		// Decorations.
-		Add<RandomRotationScript>(Obj("Cloud", null, -6, 6, 5), s => s._timeBetweenRotation = 1);
-		GameObject sparkles = Obj("Sparkles", null, 6, 6, 5);
+		GameObject cloud = Obj("Cloud", null, -6, 6, 5);
+		Add<RandomRotationScript>(cloud, s => s._timeBetweenRotation = 1);
+		// The sparkles turn with the cloud, their grandparent.
+		GameObject sparkles = Obj("Sparkles", Obj("Puff", cloud.transform, -6, 6, 5).transform, -6, 6, 5);
 		Add<AdaptParticlesStartRotationScript>(sparkles);
 		Add<AdjustParticleSizeAlongScaleScript>(sparkles);
 		Add<PlayOnEnableOnEnableScript>(Obj("Flag", null, 0, 6, 5));
