@@ -65,6 +65,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal string methodName;
 		internal float resumeAt;
+		internal int steppedFrame;
 		internal Coroutine waitFor;
 		internal bool done;
 	}

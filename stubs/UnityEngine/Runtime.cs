@@ -228,11 +228,12 @@ namespace UnityEngine
 		static void Step(Coroutine co)
 		{
 			bool more = false;
+			co.steppedFrame = frameCount;
 			try { more = co.routine.MoveNext(); }
 			catch (Exception e) { Debug.LogError(e.ToString()); }
 			if (!more) { co.done = true; return; }
 			WaitForSeconds wait = co.routine.Current as WaitForSeconds;
-			co.resumeAt = wait != null ? Time.time + wait.seconds : Time.time + Time.deltaTime / 2;
+			co.resumeAt = wait != null ? Time.time + wait.seconds : 0;
 			co.waitFor = co.routine.Current as Coroutine;
 		}
 
@@ -242,7 +243,8 @@ namespace UnityEngine
 			{
 				if (co.done) continue;
 				if (!co.owner || !co.owner.gameObject.activeSelf) { co.done = true; continue; }
-				if ((co.waitFor != null && !co.waitFor.done) || Time.time < co.resumeAt) continue;
+				// Whatever it waits for, a coroutine goes on in a later frame than its last step.
+				if (co.steppedFrame == frameCount || (co.waitFor != null && !co.waitFor.done) || Time.time < co.resumeAt) continue;
 				Step(co);
 			}
 			coroutines.RemoveAll(c => c.done);
