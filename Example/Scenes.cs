@@ -110,8 +110,8 @@ public static class Scenes
 		Add<ChangePhasisMusicScript>(Obj("Music"), s => s._ambiantMusics = Clips(6));
 		Transform root = Obj("ROOT").transform;
 		Add<TranslateOnLoad>(root.gameObject);
-		Add<ClickAndOpenFacebookScript>(Text("ShareButton", root, "SHARE", 8, 5), s => { s._appId = "0"; s._link = "https://example.com/balance"; s._name = "Balance"; s._caption = "Level"; s._description = "Balanced!"; s._redirectUri = s._link; });
-		Add<ClickAndUpdateTweeterScript>(Text("TweetButton", root, "TWEET", 8, 4), s => s._statusText = "I balanced level");
+		Add<ClickAndOpenFacebookScript>(Text("ShareButton", root, "SHARE", 8, 5), s => { s._appId = "0"; s._link = "https://example.com/balance"; s._name = "Balance"; s._caption = "Level <LVL>: <NB> stars"; s._description = "Balanced!"; s._redirectUri = s._link; });
+		Add<ClickAndUpdateTweeterScript>(Text("TweetButton", root, "TWEET", 8, 4), s => s._statusText = "I balanced level <LVL> with <NB> stars");
 		Add<ClickAndFollowTweeterScript>(Text("FollowButton", root, "FOLLOW", 8, 3), s => s._screenName = "balancegame");
 		TextMesh number = Text("LevelNumber", root, "", -8, 5).GetComponent<TextMesh>();
 		Add<ShowLvlIDScript>(number.gameObject, s => s._lvlIDText = number);

@@ -5,10 +5,10 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-	// Drags the force object of the Objects menu named so onto the grid point.
-	static GameObject Drop(string name, float x, float y)
+	// Drags the piece of the menu named so onto the grid point.
+	internal static GameObject Drop(string name, float x, float y, string menu = "Objects")
 	{
-		Host.ClickGUI("Objects");
+		Host.ClickGUI(menu);
 		Host.ClickGUI(name);
 		GameObject held = Object.FindSceneObjectsOfType(typeof(FollowMouseSnapOnGrid)).Cast<FollowMouseSnapOnGrid>().Single().gameObject;
 		Host.Press(null);
@@ -19,24 +19,125 @@ public class PlayTests : GameTest
 		return held;
 	}
 
+	internal static WBDataRoot Read(string file) { return (WBDataRoot)new System.Xml.Serialization.XmlSerializer(typeof(WBDataRoot)).Deserialize(new StringReader(File.ReadAllText(file))); }
+
+	// Level 1 in the play scene, once the camera has framed it.
+	static void PlayLevel1()
+	{
+		Profile();
+		Host.LoadScene("WBPlayScene");
+		Host.Wait(2);
+	}
+
+	// The first profile's level statuses as read back from its file.
+	static WBLevelStatus[] Levels()
+	{
+		typeof(WBProfileManager).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		return WBProfileManager.Instance.ListOfProfiles[0].OriginalLevelsStatus;
+	}
+
 	static WBForceObjectScript[] ForceObjects { get { return Object.FindSceneObjectsOfType(typeof(WBForceObjectScript)).Cast<WBForceObjectScript>().ToArray(); } }
 
 	[Fact]
 	public void J6_LevelLoadsAndAPanDroppedOnAFreePivotIsAttached()
 	{
-		Profile();
-		Host.LoadScene("WBPlayScene");
-		Host.Frame();
+		PlayLevel1();
 		Assert.True(File.Exists(Path.Combine(Save, "lvl_1.xml")) && File.Exists(Path.Combine(Save, "lvl_temporary.xml")));
 		Assert.Single(ForceObjects);
 		GameObject pan = Drop("Pan", 2, 0);
-		Assert.True(pan != null);
-		Assert.Equal(2, ForceObjects.Length);
+		Assert.Contains(pan.GetComponent<WBForceObjectScript>().Data, Object.FindSceneObjectsOfType(typeof(WBAnchorScript)).Cast<WBAnchorScript>().Single(a => a.Data.X == 2).Data.AttachedObjects);
 		Assert.Null(pan.GetComponent<FollowMouseSnapOnGrid>());
 		Assert.Contains("[Objects]", Host.Drawn);
 		GameObject lost = Drop("Pan", 5, 5);
 		Host.Frame();
 		Assert.True(lost == null);
 		Assert.Equal(2, ForceObjects.Length);
+	}
+
+	[Fact]
+	public void J7_ABalancedStructureWinsAndUnlocksTheNextLevel()
+	{
+		PlayLevel1();
+		Drop("Pan", 2, 0);
+		Assert.True(Host.ClickGUI("Play"));
+		Host.Frame();
+		Assert.Contains("[Next Level]", Host.Drawn);
+		WBLevelStatus[] levels = Levels();
+		Assert.True(levels[0].Achieved && levels[1].Unlocked);
+		Assert.False(levels[2].Unlocked);
+		Host.ClickGUI("Next Level");
+		Host.Frame();
+		Assert.Equal("2", LoadScenePlay.CurrentLevel);
+		Assert.True(File.Exists(Path.Combine(Save, "lvl_2.xml")));
+	}
+
+	[Fact]
+	public void J7_AnUnbalancedStructureCountsATryAndRetryRestoresTheLevel()
+	{
+		PlayLevel1();
+		Assert.True(Host.ClickGUI("Play"));
+		Host.Frame();
+		Assert.DoesNotContain("[Next Level]", Host.Drawn);
+		Assert.Equal(1, Levels()[0].NumberOfTries);
+		Assert.False(Levels()[0].Achieved);
+		Assert.True(Host.ClickGUI("Retry"));
+		Host.Frames(2);
+		Assert.Single(ForceObjects);
+		Assert.Contains("[Objects]", Host.Drawn);
+	}
+
+	[Fact]
+	public void J8_ACustomLevelBuiltInEditModeIsSavedAndReadBack()
+	{
+		Profile();
+		LoadScenePlay.CurrentLevel = "custom_1";
+		Host.LoadScene("WBPlayScene");
+		Host.Wait(2);
+		Drop("HorizontalBar5", -2, 0, "HorizontalBars");
+		Drop("FixedPivot", 1, 0, "Anchors");
+		Drop("FixedPivot", 2, 0, "Anchors");
+		Drop("Balloon", 1, 0);
+		Drop("Pan", 2, 0);
+		Assert.True(Host.ClickGUI("Save Current Level"));
+		WBDataRoot saved = Read(Path.Combine(Save, "profileDirectory_0", "lvl_custom_1.xml"));
+		Assert.Equal(new[] { 9, 75 }, new[] { saved.ZMin, saved.ZMax });
+		Host.LoadScene("WBPlayScene");
+		Host.Frame();
+		Assert.Equal(2, ForceObjects.Length);
+	}
+
+	static bool Enabled(string name) { return GameObject.Find(name).GetComponent<ClickablePlaneScript>().enabled; }
+
+	[Fact]
+	public void J12_TheTutorialPagesItsTextAndAValidStructureSkipsAStep()
+	{
+		Profile();
+		Host.LoadScene("WBPlayScene");
+		Host.Wait(0.5f);
+		Assert.Null(GameObject.Find("Tutorial"));
+		Host.Wait(1);
+		TutorialScript tutorial = GameObject.Find("Tutorial").GetComponent<TutorialScript>();
+		Assert.Equal(1, tutorial.CurrentTutorialStep.ID);
+		Assert.Null(GameObject.Find("LevelNumber"));
+		Assert.False(Enabled("ShareButton") || Enabled("FollowButton") || Enabled("NextStepButton"));
+		string first = GameObject.Find("Line1").GetComponent<TextMesh>().text;
+		Assert.Null(GameObject.Find("PreviousText"));
+		Host.Click(GameObject.Find("NextText"));
+		Assert.NotEqual(first, GameObject.Find("Line1").GetComponent<TextMesh>().text);
+		Assert.True(Enabled("NextStepButton"));
+		Assert.Single(tutorial.CreatedHighlightedZones);
+		Host.Click(GameObject.Find("PreviousText"));
+		Assert.Equal(first, GameObject.Find("Line1").GetComponent<TextMesh>().text);
+		Host.Click(GameObject.Find("NextStepButton"));
+		Host.Frame();
+		Assert.Equal(2, tutorial.CurrentTutorialStep.ID);
+		Assert.True(Enabled("ShareButton") && Enabled("TweetButton"));
+		Assert.NotNull(GameObject.Find("LevelNumber"));
+		Drop("Pan", 2, 0);
+		Host.Wait(1.5f);
+		Assert.Equal(3, tutorial.CurrentTutorialStep.ID);
+		Host.Click(GameObject.Find("NextStepButton"));
+		// The last step ends the tutorial: its object goes, with what the step showed.
+		Assert.True(GameObject.Find("Tutorial") == null && GameObject.Find("NextStepButton") == null);
 	}
 }

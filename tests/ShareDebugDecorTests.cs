@@ -1,0 +1,95 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShareDebugDecorTests : GameTest
+{
+	static void Open(string scene)
+	{
+		Host.LoadScene(scene);
+		Host.Frame();
+	}
+
+	// Clicks the button and gives the URL it opened.
+	static string Url(string button)
+	{
+		Host.OpenedURLs.Clear();
+		Host.Click(GameObject.Find(button));
+		return Host.OpenedURLs.Single();
+	}
+
+	[Fact]
+	public void J17_ShareAndTweetCarryTheLevelAndItsStarsAndFollowTheScreenName()
+	{
+		WBLevelStatus status = Profile().OriginalLevelsStatus[0];
+		status.Achieved = status.MaxAchieved = true;
+		Open("WBPlayScene");
+		Assert.Contains("&caption=Level+1%3A+2+stars&", Url("ShareButton"));
+		Assert.Equal("http://twitter.com/home?status=I+balanced+level+1+with+2+stars", Url("TweetButton"));
+		Assert.Equal("https://twitter.com/intent/user?screen_name=balancegame", Url("FollowButton"));
+		WBProfileManager.Instance.ActiveProfile.CustomLevelsStatus[1].MinAchieved = true;
+		LoadScenePlay.CurrentLevel = "custom_2";
+		Open("WBPlayScene");
+		Assert.Contains("&caption=Level+custom_2%3A+1+stars&", Url("ShareButton"));
+		Assert.Equal("http://twitter.com/home?status=I+balanced+level+custom_2+with+1+stars", Url("TweetButton"));
+	}
+
+	[Fact]
+	public void J21_DebugButtonsManageSlot1CheckTheLevelIncreaseForcesAndLogClicks()
+	{
+		Profile();
+		LoadSceneEditor.CurrentLevel = "1";
+		Open("WBEditorScene");
+		string file = Path.Combine(Save, "profile_1.xml");
+		Host.ClickGUI("Create");
+		Assert.True(File.Exists(file));
+		Assert.Equal("TestUser", WBProfileManager.Instance.ActiveProfile.ProfileName);
+		WBProfileManager.Instance.ActiveProfile.ProfileName = "Renamed";
+		Host.ClickGUI("Save");
+		Host.ClickGUI("Load");
+		Assert.Equal("Renamed", WBProfileManager.Instance.ActiveProfile.ProfileName);
+		Host.ClickGUI("Check");
+		Host.ClickGUI("Delete", 2);
+		Assert.False(File.Exists(file));
+		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("Error"));
+		// Increase! doubles every force each second until pressed again.
+		WBForceObject balloon = ((WBForceObjectScript)Object.FindObjectOfType(typeof(WBForceObjectScript))).Data;
+		Host.ClickGUI("Increase!");
+		Assert.Equal(10, balloon.ForceValue);
+		Host.Wait(1);
+		Assert.Equal(20, balloon.ForceValue);
+		Host.ClickGUI("Increase!");
+		Host.Wait(3);
+		Assert.Equal(20, balloon.ForceValue);
+		Host.Logs.Clear();
+		Host.Click(GameObject.Find("DebugPlane"));
+		Assert.Equal(new[] { "Down", "Up", "Full" }.Select(s => "Warning: I'm " + s + " Clicked :DebugPlane"), Host.Logs);
+	}
+
+	[Fact]
+	public void J23_DecorationsTurnStayVisibleFollowTheirTransformAndPlayWhenShown()
+	{
+		Profile();
+		Open("WBPlayScene");
+		Transform cloud = GameObject.Find("Cloud").transform;
+		Quaternion before = cloud.rotation;
+		Host.Wait(1.1f);
+		Assert.NotEqual(before.eulerAngles.z, cloud.rotation.eulerAngles.z);
+		Renderer background = GameObject.Find("Background").renderer;
+		background.enabled = false;
+		Host.Frame();
+		Assert.True(background.enabled);
+		GameObject sparkles = GameObject.Find("Sparkles");
+		Host.Frame();
+		Assert.Equal(-cloud.rotation.eulerAngles.z / 180 * Mathf.PI, sparkles.particleSystem.startRotation, 4);
+		Assert.Equal(sparkles.transform.lossyScale.x, sparkles.particleSystem.startSize);
+		GameObject flag = GameObject.Find("Flag");
+		flag.animation.AddClip(new AnimationClip(), "OnEnable");
+		flag.active = false;
+		Host.Frame();
+		Assert.False(flag.animation.isPlaying);
+		flag.active = true;
+		Assert.True(flag.animation["OnEnable"].enabled);
+	}
+}
