@@ -71,13 +71,14 @@ public static class Program
 	}
 
 	static int shownLogs;
-	static string shownScene;
+	static Camera shownCamera;
 
 	static void Show()
 	{
-		// A new scene draws its GUI from its first frame on.
-		if (Application.loadedLevelName != shownScene) Host.Frame();
-		shownScene = Application.loadedLevelName;
+		// A new scene (a new main camera, also when a scene is loaded again) draws its GUI from its
+		// first frame on.
+		if (Camera.main != shownCamera) Host.Frame();
+		shownCamera = Camera.main;
 		Console.WriteLine("== " + Application.loadedLevelName);
 		if (Host.Drawn.Count > 0) Console.WriteLine("gui:   " + string.Join("  ", Host.Drawn));
 		string[] texts = Host.Texts().Where(t => t != "").ToArray();
