@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public Vector3 angularVelocity, velocity;
+		public Vector3 angularVelocity;
 	}
 
 	public class ConstantForce : Behaviour
