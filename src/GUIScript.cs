@@ -663,7 +663,7 @@ public class GUIScript : MonoBehaviour
     /// Destroys every situated object in the scene. Destroy takes effect at the end of the frame,
     /// so the objects still exist for the rest of this call.
     /// </summary>
-    private static void CleanScene()
+    internal static void CleanScene()
     {
         var presItemObjs = FindSceneObjectsOfType(typeof(WBSituatedObjectScript)).Cast<WBSituatedObjectScript>();
 

@@ -289,20 +289,12 @@ public class GUIScriptPlay : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys every situated object, at the end of the frame, before a level is rebuilt.
+    /// Clears the scene as GUIScript does, before a level is rebuilt, and marks it changed.
     /// </summary>
     private static void CleanScene()
     {
-        foreach (var item in FindSceneObjectsOfType(typeof(WBSituatedObjectScript)).Cast<WBSituatedObjectScript>())
-        {
-            Destroy(item.gameObject);
-        }
+        GUIScript.CleanScene();
         ChangedSinceLastSolve = true;
-    }
-
-    public static void ReAttach(WBSituatedObject situObj)
-    {
-        GUIScript.ReAttach(situObj);
     }
 
     public void Start()
