@@ -16,6 +16,7 @@ public static class Program
   point X Y [Z]     move the mouse over the grid point X Y (Z: layer, default 0)
   hold | up         press | release the mouse button where it is
   wheel AMOUNT      turn the mouse wheel (positive: forward)
+  touch X1 Y1 X2 Y2 hold two fingers at these screen pixels (touch alone lifts them)
   keys TEXT         type keys (\b backspace, \n enter)
   wait SECONDS      let time pass
   help | quit";
@@ -54,6 +55,7 @@ public static class Program
 				case "hold": Host.Press(null); break;
 				case "up": Host.Release(null); break;
 				case "wheel": Host.Scroll(float.Parse(rest)); break;
+				case "touch": Host.Touch(rest == "" ? new Vector2[0] : new[] { new Vector2(float.Parse(nums[0]), float.Parse(nums[1])), new Vector2(float.Parse(nums[2]), float.Parse(nums[3])) }); break;
 				case "keys": Host.Keys(rest.Replace("\\b", "\b").Replace("\\n", "\n")); break;
 				case "wait": Host.Wait(float.Parse(rest)); break;
 				default: Console.WriteLine("unknown command; type help"); continue;

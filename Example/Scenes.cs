@@ -91,18 +91,16 @@ public static class Scenes
 
 	static void Play()
 	{
-		GameObject camera = GameObject.Find("Main Camera");
-		Add<OptimalCameraPositionScript>(camera);
 		GameObject gui = Obj("GUI");
 		GUIScriptPlay play = Add<GUIScriptPlay>(gui, s =>
 		{
 			Prefabs(s);
 			s.ForceObjectInterface = Prefab("Interface/ForceObjectInterface");
 			s.WinLoosePrompt = Prefab("Interface/WinLoosePrompt");
-			// A custom level is built in the play scene.
-			s.EditMode = LoadScenePlay.CurrentLevel.StartsWith("custom");
 		});
 		Add<LoadAppropriateLevel>(gui);
+		// Frames the level once LoadAppropriateLevel has built it.
+		Add<OptimalCameraPositionScript>(gui);
 		Add<DeletionSounds>(gui, s => { s._destroySound = new AudioClip(); s._misclickSound = new AudioClip(); });
 		GameObject background = Obj("Background", null, 0, 0, 10);
 		Add<ChangePhasisBackgroundScript>(background, s => s._backgroundMaterials = Enumerable.Range(1, 5).Select(i => Mat("Phase" + i)).ToArray());

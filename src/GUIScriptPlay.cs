@@ -42,10 +42,6 @@ public class GUIScriptPlay : MonoBehaviour
     public GameObject WinLoosePrompt;
 
     public bool EditMode;
-    /// <summary>
-    /// Most force objects the scene may hold; 0 sets no limit.
-    /// </summary>
-    public int MaxObjects;
 
     public WBForceObjectScript _selectedItem;
 
@@ -204,17 +200,12 @@ public class GUIScriptPlay : MonoBehaviour
     }
 
     /// <summary>
-    /// Called after a piece is placed, and with null after a deletion: closes the menu and, where
-    /// MaxObjects is set, removes a placed force object that brings the scene over it.
+    /// Called after a piece is placed, and with null after a deletion: closes the menu.
     /// </summary>
     public void CheckMaxObjects(GameObject placed)
     {
         CurrentMenu = CurrentMenuEnum.None;
         ChangedSinceLastSolve = true;
-        if (MaxObjects > 0 && placed != null && placed.GetComponent<WBForceObjectScript>() != null && FindSceneObjectsOfType(typeof(WBForceObjectScript)).Length > MaxObjects)
-        {
-            placed.GetComponent<WBForceObjectScript>().Data.DeleteComponent();
-        }
     }
 
     /// <summary>
@@ -261,6 +252,7 @@ public class GUIScriptPlay : MonoBehaviour
         }
         else
         {
+            _nextLevel = false;
             gpivot.Accept(new PivotDeRigidifierVisitor());
             WBProfileManager.Instance.UpdateStatusWithLoss();
             StartCoroutine(ExplodeConstruction.Instance.DestroyPivots());
@@ -295,6 +287,12 @@ public class GUIScriptPlay : MonoBehaviour
     {
         GUIScript.CleanScene();
         ChangedSinceLastSolve = true;
+    }
+
+    public void Awake()
+    {
+        // Custom levels are built in the play scene.
+        EditMode = LoadScenePlay.CurrentLevel.StartsWith("custom");
     }
 
     public void Start()

@@ -97,17 +97,23 @@ public class LanguageAndCameraTests : GameTest
 		GUIScriptPlay play = (GUIScriptPlay)Object.FindObjectOfType(typeof(GUIScriptPlay));
 		Assert.Equal(GUIScriptPlay.GUIState.PinchMode, play.CurrentState);
 		Host.Wait(1.1f);
-		// The placeholder pieces have no renderers: the framing falls back to z = -10.
-		Assert.Equal(new[] { 0f, 0, -10 }, new[] { Cam.position.x, Cam.position.y, Cam.position.z });
+		// The bar's right end, 2.5 from the centre, fits the 60° view at 4:3.
+		float framed = Cam.position.z;
+		Assert.Equal(-2.5f / (Mathf.Tan(Mathf.PI / 6) * 4 / 3) - 0.5f, framed, 3);
 		Assert.Equal(GUIScriptPlay.GUIState.None, play.CurrentState);
 		Host.Click(GameObject.Find("Balloon(Clone)"));
 		Host.Wait(1);
-		Assert.Equal(new[] { 1f, 0, -2 }, new[] { Cam.position.x, Cam.position.y, Cam.position.z });
+		Assert.Equal(new[] { 1f, 0, -2 }, new[] { Cam.position.x, Cam.position.y, (float)System.Math.Round(Cam.position.z, 3) });
 		Host.Press(GameObject.Find("End"));
 		Host.Wait(1);
-		Assert.Equal(new[] { 0f, 0, -10 }, new[] { Cam.position.x, Cam.position.y, Cam.position.z });
+		Assert.Equal(new[] { 0f, 0, framed }, new[] { Cam.position.x, Cam.position.y, Cam.position.z });
 		Assert.Null(GameObject.Find("ForceObjectInterface(Clone)"));
 		Assert.Equal(GUIScriptPlay.GUIState.None, play.CurrentState);
+		// The custom seed holds the initial pivot alone: the camera comes as near as the zoom allows.
+		LoadScenePlay.CurrentLevel = "custom_1";
+		Host.LoadScene("WBPlayScene");
+		Host.Wait(1.1f);
+		Assert.Equal(AdditiveZoomCameraScript.ZMax, Cam.position.z);
 	}
 
 	[Fact]

@@ -75,11 +75,18 @@ public class PlayTests : GameTest
 	public void J7_AnUnbalancedStructureCountsATryAndRetryRestoresTheLevel()
 	{
 		PlayLevel1();
+		Drop("Pan", 2, 0);
+		Host.ClickGUI("Play");
+		Host.Wait(0.1f);
+		// Retry brings back the level as loaded, without the pan: it no longer balances.
+		Assert.True(Host.ClickGUI("Retry"));
+		Host.Frames(2);
 		Assert.True(Host.ClickGUI("Play"));
 		Host.Frame();
 		Assert.DoesNotContain("[Next Level]", Host.Drawn);
 		Assert.Equal(1, Levels()[0].NumberOfTries);
-		Assert.False(Levels()[0].Achieved);
+		// The earlier win stays.
+		Assert.True(Levels()[0].Achieved);
 		Assert.True(Host.ClickGUI("Retry"));
 		Host.Frames(2);
 		Assert.Single(ForceObjects);
