@@ -6,6 +6,9 @@ using UnityEngine;
 
 public static class Scenes
 {
+	// The level editor's debug tools (TestScript, IncreaseAllForces, click logging) are added.
+	public static bool DebugTools;
+
 	public static void Build(string scene)
 	{
 		Camera("Main Camera");
@@ -158,7 +161,8 @@ public static class Scenes
 		Add<GUIScript>(gui, Prefabs);
 		Add<LoadAppropriateLevel>(gui);
 		Add<DeletionSounds>(gui, s => { s._destroySound = new AudioClip(); s._misclickSound = new AudioClip(); });
-		// Debug tools of the level editor.
+		// Debug tools of the level editor, on request only: the panel works on profile slot 1.
+		if (!DebugTools) return;
 		GameObject debug = Obj("Debug");
 		Add<TestScript>(debug);
 		Add<IncreaseAllForces>(debug);

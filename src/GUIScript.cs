@@ -660,11 +660,13 @@ public class GUIScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys every situated object in the scene. Destroy takes effect at the end of the frame,
-    /// so the objects still exist for the rest of this call.
+    /// Destroys every situated object in the scene, so the next save solves the rebuilt one.
+    /// Destroy takes effect at the end of the frame, so the objects still exist for the rest of
+    /// this call.
     /// </summary>
     internal static void CleanScene()
     {
+        ChangedSinceLastSolve = true;
         var presItemObjs = FindSceneObjectsOfType(typeof(WBSituatedObjectScript)).Cast<WBSituatedObjectScript>();
 
         foreach (var item in presItemObjs)

@@ -54,10 +54,12 @@ public class TestScript : MonoBehaviour {
 			
 			WBForcesToMatrix.ForcesToMatrixConverter converter = new WBForcesToMatrix.ForcesToMatrixConverter();
 			WBSolutionChecker.SolutionCheckerAlgorithm checker = new WBSolutionChecker.SolutionCheckerAlgorithm();
-			// The converter builds the matrix that the checker then tests for a solution.
-			converter.GetMatrixFromForces(list);
+			// The converter builds the matrix that the checker then tests for a solution, as
+			// SolutionFinder.FindBestSolutionWithoutCases builds it.
+			converter.AlternateGetMatrix(list.Select(forces => forces.ToArray()).ToArray());
+			new CaseSuppressor.CaseSuppressorClass() { NumberOfVariables = converter.NumbOfVariables, NumberOfIntermediaryVariables = converter.NumbOfIntermediaryVariables }.DeleteCasesFromMatrix(converter.Matrix);
 			checker.Matrix = converter.Matrix;
-			checker.CheckIfSolutionExists();
+			Debug.Log("Check : " + checker.CheckIfSolutionExists());
 		}
 	}
 }

@@ -63,6 +63,11 @@ public class EditorTests : GameTest
 		Assert.True(Host.ClickGUI("Save Current Level"));
 		WBDataRoot saved = PlayTests.Read(file);
 		Assert.Equal(new[] { 9, 75 }, new[] { saved.ZMin, saved.ZMax });
+		// A reset structure is solved again: the seed, with nothing to balance, is saved as 0 to 0.
+		Host.ClickGUI("Reset Level");
+		Host.Frame();
+		Host.ClickGUI("Save Current Level");
+		Assert.Equal(new[] { 0, 0 }, new[] { PlayTests.Read(file).ZMin, PlayTests.Read(file).ZMax });
 	}
 
 	static List<List<WBForce>> Forces()

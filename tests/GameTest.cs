@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset(Save);
 		Host.SceneBuilder = Scenes.Build;
+		Scenes.DebugTools = false;
 		typeof(WBProfileManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		LocalisationKit.Instance = null;
 		SvcBuildRules.Instance = null;

@@ -39,6 +39,7 @@ public class ShareDebugDecorTests : GameTest
 	public void J21_DebugButtonsManageSlot1CheckTheLevelIncreaseForcesAndLogClicks()
 	{
 		Profile();
+		Scenes.DebugTools = true;
 		LoadSceneEditor.CurrentLevel = "1";
 		Open("WBEditorScene");
 		string file = Path.Combine(Save, "profile_1.xml");
@@ -49,7 +50,12 @@ public class ShareDebugDecorTests : GameTest
 		Host.ClickGUI("Save");
 		Host.ClickGUI("Load");
 		Assert.Equal("Renamed", WBProfileManager.Instance.ActiveProfile.ProfileName);
+		// Level 1's balloon alone cannot balance; with the pan it can.
 		Host.ClickGUI("Check");
+		Assert.Equal("Check : NO_SOLUTION", Host.Logs.Last());
+		PlayTests.Drop("Pan", 2, 0);
+		Host.ClickGUI("Check");
+		Assert.Equal("Check : SOLUTION", Host.Logs.Last());
 		Host.ClickGUI("Delete", 2);
 		Assert.False(File.Exists(file));
 		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("Error"));
