@@ -53,17 +53,26 @@ public static class Scenes
 		GameObject credits = Text("Credits", root, "CREDITS", 6, -6);
 		Add<BoxCollider>(credits, b => b.size = new Vector3(4, 8, 1));
 		Add<TextAreaScript>(credits);
-		Add<DraggableCreditsScript>(credits, s => { s._beginPosition = new Vector3(6, -6, 0); s._endPosition = new Vector3(6, 6, 0); s._speed = new Vector3(1, 1, 1); });
-		GameObject slider = Obj("VolumeSlider", null, -4, -5);
-		GameObject zero = Obj("ZeroButton", slider.transform, -5, -5);
+		// Dragged by the world units of a pixel at their depth, 20 in front of the camera's 60° view.
+		Add<DraggableCreditsScript>(credits, s => { s._beginPosition = new Vector3(6, -6, 0); s._endPosition = new Vector3(6, 6, 0); s._speed = new Vector3(1, 1, 1); s._dragSpeed = 2 * 20 * Mathf.Tan(Mathf.PI / 6) / Screen.height; });
+		VolumeSlider("Music", -4);
+		VolumeSlider("Sound", -5);
+	}
+
+	// A volume slider of five units (steps 0 to 4), unlit until the slider lights them, and its zero button.
+	static void VolumeSlider(string volume, float y)
+	{
+		GameObject slider = Obj(volume + "Slider", null, -4, y);
+		GameObject zero = Obj(volume + "Zero", slider.transform, -6, y);
 		Add<Renderer>(zero);
 		Add<ClickablePlaneScript>(zero);
-		Add<SliderGroupScript>(slider, s => s._sliderUnits = Enumerable.Range(0, 4).Select(i =>
+		Add<SliderGroupScript>(slider, s => s._sliderUnits = Enumerable.Range(0, 5).Select(i =>
 		{
-			GameObject unit = Obj("Unit" + i, slider.transform, i - 4, -5);
-			Add<Renderer>(unit);
+			GameObject unit = Obj(volume + "Unit" + i, slider.transform, i - 5, y);
+			Add<Renderer>(unit, r => r.enabled = false);
 			return Add<ToggleablePlaneScript>(unit);
 		}).ToArray());
+		Add<VolumeSliderScript>(slider, s => s._volumeKey = volume + "Volume");
 		Add<ZeroButtonToSetSlider>(slider);
 		Set(slider.GetComponent<ZeroButtonToSetSlider>(), "gobjToZero", zero);
 		Set(slider.GetComponent<ZeroButtonToSetSlider>(), "matToZero", Mat("Zero"));
@@ -145,14 +154,24 @@ public static class Scenes
 			s._tutorialLvl = "1";
 			s._tutorialData = (TextAsset)Resources.Load("Tutorials/tutorial_1", typeof(TextAsset));
 		});
-		// Decorations.
-		GameObject cloud = Obj("Cloud", null, -6, 6, 5);
+		// Decorations. A recorder makes one clip of the cloud's turns and its puff's.
+		GameObject recorder = Obj("CloudRecorder", null, -6, 6, 5);
+		Add<MyPhysicsToAnimationTool>(recorder);
+		GameObject cloud = Obj("Cloud", recorder.transform, -6, 6, 5);
 		Add<RandomRotationScript>(cloud, s => s._timeBetweenRotation = 1);
+		GameObject puff = Obj("Puff", cloud.transform, -6, 6, 5);
+		foreach (GameObject part in new[] { cloud, puff })
+			Add<MyPTAScript>(part, s => { s.Parent = recorder.transform; s.FramesPerSecond = 10; s.MaximumNumberOfPoints = 30; });
 		// The sparkles turn with the cloud, their grandparent.
-		GameObject sparkles = Obj("Sparkles", Obj("Puff", cloud.transform, -6, 6, 5).transform, -6, 6, 5);
+		GameObject sparkles = Obj("Sparkles", puff.transform, -6, 6, 5);
 		Add<AdaptParticlesStartRotationScript>(sparkles);
 		Add<AdjustParticleSizeAlongScaleScript>(sparkles);
-		Add<PlayOnEnableOnEnableScript>(Obj("Flag", null, 0, 6, 5));
+		GameObject flag = Obj("Flag", null, 0, 6, 5);
+		Add<Renderer>(flag);
+		Animation waving = Add<Animation>(flag);
+		waving.AddClip(new AnimationClip { name = "OnEnable" }, "OnEnable");
+		waving["OnEnable"].wrapMode = WrapMode.Loop;
+		Add<PlayOnEnableOnEnableScript>(flag);
 	}
 
 	static void Editor()

@@ -113,6 +113,28 @@ public class PlayTests : GameTest
 		Assert.Equal(2, ForceObjects.Length);
 	}
 
+	[Fact]
+	public void J14_PlacedPiecesSoundTheirPosePivotsTheirMovementAndABrokenPivotItsCrack()
+	{
+		Profile();
+		LoadScenePlay.CurrentLevel = "custom_1";
+		Host.LoadScene("WBPlayScene");
+		Host.Wait(2);
+		GameObject bar = Drop("HorizontalBar5", -2, 0, "HorizontalBars");
+		Assert.True(bar.audio.clip.name == "Pose" && bar.audio.isPlaying);
+		// A balloon alone on a bar that hangs from a local pivot: nothing balances it.
+		GameObject pivot = Drop("LocalPivot", 2, 0, "Anchors");
+		Drop("VerticalBar3", 2, 0, "VerticalBars");
+		Drop("FixedPivot", 2, -2, "Anchors");
+		Drop("Balloon", 2, -2);
+		Host.ClickGUI("Play");
+		AudioSource initial = ((Component)Object.FindObjectOfType(typeof(WBInitialGlobalPivotScript))).audio;
+		Assert.True(initial.isPlaying && pivot.audio.isPlaying);
+		// Some seconds later the structure breaks apart, from the local pivot's joint to the bar.
+		for (int i = 0; i < 200 && pivot.GetComponents<ConfigurableJoint>().Length == 2; i++) Host.Frame();
+		Assert.Equal("Break", pivot.audio.clip.name);
+	}
+
 	static bool Enabled(string name) { return GameObject.Find(name).GetComponent<ClickablePlaneScript>().enabled; }
 
 	[Fact]

@@ -74,6 +74,24 @@ public class ShareDebugDecorTests : GameTest
 	}
 
 	[Fact]
+	public void J22_TheRecorderMakesOneClipOfTheTurningCloudAndItsPuff()
+	{
+		Profile();
+		Open("WBPlayScene");
+		Animation recorder = GameObject.Find("CloudRecorder").animation;
+		Host.Wait(4.5f);
+		// 30 points each, at most 10 a second, by both parts, whose recorders then go.
+		AnimationClip clip = recorder.GetClip("CloudRecorder");
+		Assert.InRange(clip.length, 2.9f, 4.5f);
+		Assert.Empty(recorder.GetComponentsInChildren<MyPTAScript>());
+		// Played back, the clip puts the cloud where it was recorded.
+		Transform cloud = GameObject.Find("Cloud").transform;
+		cloud.localPosition = new Vector3(9, 9, 9);
+		recorder.Play("CloudRecorder");
+		Assert.Equal(Vector3.zero, cloud.localPosition);
+	}
+
+	[Fact]
 	public void J23_DecorationsTurnStayVisibleFollowTheirTransformAndPlayWhenShown()
 	{
 		Profile();
@@ -90,12 +108,14 @@ public class ShareDebugDecorTests : GameTest
 		Host.Frame();
 		Assert.Equal(-cloud.rotation.eulerAngles.z / 180 * Mathf.PI, sparkles.particleSystem.startRotation, 4);
 		Assert.Equal(sparkles.transform.lossyScale.x, sparkles.particleSystem.startSize);
+		// The flag played its clip when it came into view, and plays it again when shown again.
 		GameObject flag = GameObject.Find("Flag");
-		flag.animation.AddClip(new AnimationClip(), "OnEnable");
+		Assert.True(flag.animation.isPlaying);
+		flag.animation.Stop();
 		flag.active = false;
 		Host.Frame();
-		Assert.False(flag.animation.isPlaying);
 		flag.active = true;
-		Assert.True(flag.animation["OnEnable"].enabled);
+		Host.Frame();
+		Assert.True(flag.animation.isPlaying);
 	}
 }

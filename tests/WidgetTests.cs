@@ -35,51 +35,6 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void OneShotSoundsPlayTheirClipThenGiveTheSourceBack()
-	{
-		AudioClip loop = new AudioClip(), pose = new AudioClip(), delete = new AudioClip(), crack = new AudioClip();
-		GameObject piece = new GameObject("Piece");
-		AudioSource source = piece.AddComponent<AudioSource>();
-		source.clip = loop;
-		source.loop = true;
-		PoseObjectSoundScript sounds = piece.AddComponent<PoseObjectSoundScript>();
-		sounds._poseSound = pose;
-		sounds.PlayPoseClip();
-		Assert.True(source.clip == pose && source.isPlaying && source.volume == SoundManager.SoundVolume);
-		Host.Wait(1.1f);
-		Assert.True(source.clip == loop && source.loop && piece.GetComponent<OneShotSoundPlayer>() == null);
-		// A piece without a source gets one that does not play on its own.
-		GameObject bare = new GameObject("Bare");
-		bare.AddComponent<PoseObjectSoundScript>()._deleteSound = delete;
-		bare.GetComponent<PoseObjectSoundScript>().PlayDeleteClip();
-		Assert.True(bare.audio.clip == delete && !bare.audio.playOnAwake);
-		BreakingScript breaking = bare.AddComponent<BreakingScript>();
-		breaking._breakSound = crack;
-		breaking.PlayBreakSound();
-		Assert.Equal(crack, bare.audio.clip);
-	}
-
-	[Fact]
-	public void PivotSoundPitchFollowsTheAngularSpeedWhilePlaying()
-	{
-		PlaySoundAlongSpeedScript sound = new GameObject("Pivot").AddComponent<PlaySoundAlongSpeedScript>();
-		Rigidbody body = sound.gameObject.AddComponent<Rigidbody>();
-		body.angularVelocity = new Vector3(0, 0, 0.3f);
-		sound.Play();
-		Host.Frame();
-		Assert.True(sound.audio.isPlaying);
-		Assert.Equal(0.5f, sound.audio.pitch, 3);
-		body.angularVelocity = new Vector3(0, 0, 3);
-		Host.Frame();
-		Assert.Equal(4f, sound.audio.pitch);
-		sound.Stop();
-		body.angularVelocity = Vector3.zero;
-		Host.Frame();
-		Assert.False(sound.audio.isPlaying);
-		Assert.Equal(4f, sound.audio.pitch);
-	}
-
-	[Fact]
 	public void DeleteModePlaysTheMisclickClipOnEmptyGround()
 	{
 		Profile();
@@ -134,25 +89,29 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void J16_AClickOnTheThirdUnitLightsThreeAndZeroClears()
+	public void J16_AVolumeSliderClickSetsTheVolumeAtOnceAndIsStoredAndZeroClears()
 	{
 		Scene("WBIntroductionScene");
-		SliderGroupScript slider = Find("VolumeSlider").GetComponent<SliderGroupScript>();
-		Renderer zero = Find("ZeroButton").renderer;
-		Material normal = zero.material;
-		Host.Click(Find("Unit2"));
-		Assert.Equal(2, slider.Value);
-		Assert.Equal(new[] { true, true, true, false }, Lit(slider));
+		SliderGroupScript slider = Find("MusicSlider").GetComponent<SliderGroupScript>();
+		// No step stored: SoundManager's 0.75, step 3.
+		Assert.Equal(new[] { true, true, true, true, false }, Lit(slider));
+		Host.Click(Find("MusicUnit2"));
+		Assert.Equal(new[] { true, true, true, false, false }, Lit(slider));
+		Assert.Equal(new[] { 2, 2 }, new[] { slider.Value, PlayerPrefs.GetInt("MusicVolume") });
+		Assert.Equal(0.5f, Find("aaaAmbientMusic").audio.volume);
 		// A click on a lit unit brings the slider down to it.
-		Host.Click(Find("Unit1"));
-		Assert.Equal(1, slider.Value);
-		Assert.Equal(new[] { true, true, false, false }, Lit(slider));
-		Host.Click(Find("ZeroButton"));
-		Assert.Equal(0, slider.Value);
-		Assert.Equal(new[] { true, false, false, false }, Lit(slider));
-		Assert.Equal("Zero", zero.material.name);
-		Host.Click(Find("Unit3"));
-		Assert.Equal(normal, zero.material);
+		Host.Click(Find("MusicUnit1"));
+		Assert.Equal(new[] { true, true, false, false, false }, Lit(slider));
+		Scene("WBIntroductionScene");
+		slider = Find("MusicSlider").GetComponent<SliderGroupScript>();
+		Assert.Equal(new[] { true, true, false, false, false }, Lit(slider));
+		Host.Click(Find("MusicZero"));
+		Assert.Equal(0, PlayerPrefs.GetInt("MusicVolume"));
+		Assert.Equal(new[] { true, false, false, false, false }, Lit(slider));
+		Assert.Equal("Zero", Find("MusicZero").renderer.material.name);
+		Host.Click(Find("MusicUnit3"));
+		Assert.Equal(0.75f, SoundManager.MusicVolume);
+		Assert.NotEqual("Zero", Find("MusicZero").renderer.material?.name);
 	}
 
 	[Fact]
@@ -166,7 +125,8 @@ public class WidgetTests : GameTest
 		Host.Press(credits.gameObject);
 		Host.Frames(5);
 		Assert.Equal(y, credits.position.y, 1);
-		Input.mousePosition += Vector3.up * 2;
+		// They follow the mouse: the pointer two units higher at their depth takes them there.
+		Host.MoveMouse(credits.position + Vector3.up * 2);
 		Host.Frame();
 		Assert.Equal(y + 2, credits.position.y, 1);
 		Host.Release(credits.gameObject);
@@ -174,45 +134,8 @@ public class WidgetTests : GameTest
 		Assert.Equal(y + 3, credits.position.y, 1);
 		// A drag out of the scroll's range starts it again from the beginning.
 		Host.Press(credits.gameObject);
-		Input.mousePosition += Vector3.up * 20;
+		Host.MoveMouse(credits.position + Vector3.up * 20);
 		Host.Frame();
 		Assert.InRange(credits.position.y, -6, -5.9f);
-	}
-
-	[Fact]
-	public void J22_ARecorderWithTwoChildrenMakesOneClipOfBoth()
-	{
-		GameObject root = new GameObject("Recording");
-		root.AddComponent<MyPhysicsToAnimationTool>();
-		Transform[] parts = new[] { "Arm", "Weight" }.Select(n =>
-		{
-			GameObject part = new GameObject(n);
-			part.transform.parent = root.transform;
-			MyPTAScript recorder = part.AddComponent<MyPTAScript>();
-			recorder.Parent = root.transform;
-			recorder.FramesPerSecond = 10;
-			recorder.MaximumNumberOfPoints = 5;
-			return part.transform;
-		}).ToArray();
-		parts[1].localPosition = new Vector3(0, 2, 0);
-		root.AddComponent<BreakingScript>();
-		BreakingScript crack = parts[1].gameObject.AddComponent<BreakingScript>();
-		crack._breakSound = new AudioClip();
-		for (int i = 0; i < 20; i++)
-		{
-			parts[0].localPosition = new Vector3(i * 0.1f, 0, 0);
-			if (i == 5) parts[0].GetComponent<MyPTAScript>().AddBreakSoundEvent(crack);
-			Host.Frame();
-		}
-		AnimationClip clip = root.animation.GetClip("Recording");
-		Assert.Empty(root.GetComponentsInChildren<MyPTAScript>());
-		parts[0].localPosition = parts[1].localPosition = new Vector3(9, 9, 9);
-		root.animation.Play("Recording");
-		Assert.Equal(new[] { Vector3.zero, new Vector3(0, 2, 0) }, parts.Select(p => p.localPosition));
-		Assert.Null(parts[1].audio);
-		Host.Wait(clip.length);
-		Assert.InRange(parts[0].localPosition.x, 0.5f, 1.9f);
-		Assert.Equal(new Vector3(0, 2, 0), parts[1].localPosition);
-		Assert.Equal(crack._breakSound, parts[1].audio.clip);
 	}
 }

@@ -50,6 +50,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
+		internal bool shown;
 		public Material[] materials = { null };
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 		public Material sharedMaterial { get { return materials[0]; } set { materials[0] = value; } }

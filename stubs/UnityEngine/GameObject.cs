@@ -33,7 +33,6 @@ namespace UnityEngine
 				activeSelf = value;
 				foreach (Behaviour b in components.OfType<Behaviour>().ToList())
 					if (b.enabled) Runtime.Send(b, value ? "OnEnable" : "OnDisable");
-				if (value) Runtime.Send(this, "OnBecameVisible");
 			}
 		}
 

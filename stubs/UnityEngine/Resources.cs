@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Resources, read from the Resources folder beside the game's
 // assembly. Texts come from PATH.txt or PATH.xml; a GameObject comes from the placeholder prefab
 // PATH.prefab: one component type a line, added in order to one GameObject named after the file,
-// with optional `field=Child` (a child of that name, made empty when absent) or `field=@Other/Prefab`.
+// with optional `field=Child` (a child of that name, made empty when absent), `field=@Other/Prefab`,
+// `field=Name` for an asset field such as an AudioClip (a blank asset of that name) or a plain value.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,6 +62,14 @@ namespace UnityEngine
 			GameObject target;
 			if (value.StartsWith("@"))
 				target = (GameObject)Load(value.Substring(1), typeof(GameObject));
+			else if (typeof(Object).IsAssignableFrom(field.FieldType) && field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType))
+			{
+				// An asset such as an AudioClip or a Material: a blank one named by the value.
+				Object asset = (Object)Runtime.Create(field.FieldType);
+				asset.name = value;
+				field.SetValue(c, asset);
+				return;
+			}
 			else if (typeof(Object).IsAssignableFrom(field.FieldType))
 			{
 				Transform child = c.transform.Find(value);

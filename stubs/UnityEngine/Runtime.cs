@@ -269,6 +269,13 @@ namespace UnityEngine
 			Input.BeginFrame();
 			foreach (MonoBehaviour b in Running())
 				if (!b.started && b) { b.started = true; Send(b, "Start"); }
+			// A renderer that comes into view, its object active and itself enabled, says so.
+			foreach (Renderer r in objects.SelectMany(g => g.components).OfType<Renderer>().ToList())
+			{
+				bool shown = r.enabled && r.gameObject.activeSelf;
+				if (shown && !r.shown) Send(r.gameObject, "OnBecameVisible");
+				r.shown = shown;
+			}
 			Input.SendMouseMessages();
 			SendAll("Update");
 			RunCoroutines();
