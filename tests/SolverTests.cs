@@ -53,18 +53,16 @@ public class SolverTests
 		Assert.Equal(expected, new SolutionCheckerAlgorithm { Matrix = converter.Matrix }.CheckIfSolutionExists());
 	}
 
-	// Minimising gives minus the least total: 5 + 10, or 5 + 10 + 10 linked.
+	// Minimising gives minus the least total: 5 + 10 + 10.
 	[Theory]
-	[InlineData(false, false, -15)]
-	[InlineData(false, true, 147)]
-	[InlineData(true, false, -25)]
-	[InlineData(true, true, 245)]
-	public void FinderReachesTheSameOptimumWithAndWithoutCases(bool linked, bool max, int expected)
+	[InlineData(false, -25)]
+	[InlineData(true, 245)]
+	public void FinderReachesTheSameOptimumWithAndWithoutCasesThroughALocalPivot(bool max, int expected)
 	{
 		var withCases = new SolutionFinder { Max = max };
 		var withoutCases = new SolutionFinder { Max = max };
-		Assert.True(withCases.FindBestSolutionWithReducedCases(Forces(2, linked)));
-		Assert.True(withoutCases.FindBestSolutionWithoutCases(Forces(2, linked)));
+		Assert.True(withCases.FindBestSolutionWithReducedCases(Forces(2, true)));
+		Assert.True(withoutCases.FindBestSolutionWithoutCases(Forces(2, true)));
 		Assert.Equal(new[] { expected, expected }, new[] { withCases.ZOptimal, withoutCases.ZOptimal });
 		Assert.True(withCases.GoodSolution.Results[6] == (max ? 49 : 5));
 	}

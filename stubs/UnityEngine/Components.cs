@@ -102,7 +102,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text;
-		public byte[] bytes;
 	}
 
 	public static class WWW

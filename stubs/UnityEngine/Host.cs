@@ -31,9 +31,6 @@ namespace UnityEngine
 			Directory.CreateDirectory(persistentDataPath);
 		}
 
-		// Creates objects as a scene does: Awake and OnEnable run once all are built.
-		public static void Build(Action build) { Runtime.Build(build); }
-
 		public static void LoadScene(string name)
 		{
 			Application.LoadLevel(name);
@@ -109,7 +106,7 @@ namespace UnityEngine
 
 		public static void Touch(params Vector2[] positions)
 		{
-			Input.touches = positions.Select((p, i) => new Touch { position = p, fingerId = i }).ToArray();
+			Input.touches = positions.Select(p => new Touch { position = p }).ToArray();
 			Frame();
 		}
 

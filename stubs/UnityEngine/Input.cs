@@ -2,13 +2,10 @@
 namespace UnityEngine
 {
 	public enum KeyCode { None, Mouse0 = 323, Mouse1, Mouse2 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position;
-		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	public static class Input
@@ -26,7 +23,6 @@ namespace UnityEngine
 		internal static string nextInput = "";
 		internal static float nextScroll;
 
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 && held; }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		// Turns z degrees about the z axis, then x about x, then y about y.
 		public static Quaternion Euler(float x, float y, float z) =>
 			AngleAxis(y, new Vector3(0, 1, 0)) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, new Vector3(0, 0, 1));
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 		// The angles Euler takes back to this rotation, each in 0..360; z is 0 when x is +-90.
 		public Vector3 eulerAngles
 		{

@@ -25,7 +25,7 @@ namespace UnityEngine
 			if (type.IsAssignableFrom(typeof(TextAsset)))
 				foreach (string ext in new[] { ".txt", ".xml" })
 					if (File.Exists(file + ext))
-						return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ext), bytes = File.ReadAllBytes(file + ext) };
+						return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ext) };
 			if (!type.IsAssignableFrom(typeof(GameObject)) || !File.Exists(file + ".prefab")) return null;
 			GameObject prefab;
 			if (!prefabs.TryGetValue(path, out prefab) || !prefab)
