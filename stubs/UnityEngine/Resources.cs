@@ -62,15 +62,7 @@ namespace UnityEngine
 			GameObject target;
 			if (value.StartsWith("@"))
 				target = (GameObject)Load(value.Substring(1), typeof(GameObject));
-			else if (typeof(Object).IsAssignableFrom(field.FieldType) && field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType))
-			{
-				// An asset such as an AudioClip or a Material: a blank one named by the value.
-				Object asset = (Object)Runtime.Create(field.FieldType);
-				asset.name = value;
-				field.SetValue(c, asset);
-				return;
-			}
-			else if (typeof(Object).IsAssignableFrom(field.FieldType))
+			else if (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType))
 			{
 				Transform child = c.transform.Find(value);
 				if (child == null)
@@ -79,6 +71,14 @@ namespace UnityEngine
 					child.parent = c.transform;
 				}
 				target = child.gameObject;
+			}
+			else if (typeof(Object).IsAssignableFrom(field.FieldType))
+			{
+				// An asset such as an AudioClip or a Material: a blank one named by the value.
+				Object asset = (Object)Runtime.Create(field.FieldType);
+				asset.name = value;
+				field.SetValue(c, asset);
+				return;
 			}
 			else
 			{
