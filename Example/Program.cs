@@ -26,7 +26,7 @@ public static class Program
 		Host.Reset(Path.GetFullPath(args.Length > 0 ? args[0] : "SaveData"));
 		Host.SceneBuilder = Scenes.Build;
 		Scenes.DebugTools = args.Length > 1 && args[1] == "debug";
-		Host.LoadScene("WBIntroductionScene");
+		Host.LoadScene("WBSplashScene");
 		Console.WriteLine(Help);
 		Show();
 		string line;

@@ -14,6 +14,7 @@ public static class Scenes
 		Camera("Main Camera");
 		switch (scene)
 		{
+			case "WBSplashScene": Splash(); break;
 			case "WBIntroductionScene": Introduction(); break;
 			case "WBCreateProfileScene": CreateProfile(); break;
 			case "WBProfileManagerScene": Obj("Profiles").AddComponent<ProfileManagerSceneScript>(); break;
@@ -25,6 +26,17 @@ public static class Scenes
 		}
 	}
 
+	// The host's first scene: a splash that changes to the intro after 5 s, or at once on a returning
+	// player's tap, once a new version has wiped the saved data.
+	static void Splash()
+	{
+		GameObject screen = Obj("Screen");
+		Add<Renderer>(screen);
+		Add<CheckVersionAndWipeDataScript>(screen, s => s._versionNumber = "1");
+		AutoChangeLevelScript change = Add<AutoChangeLevelScript>(screen, s => s._nextScene = "WBIntroductionScene");
+		Add<ClickAndChangeLevelScript>(screen, s => s._changeLevelScript = change);
+	}
+
 	static void Introduction()
 	{
 		Add<DetectAndSetMaxResolutionScript>(GameObject.Find("Main Camera"));
@@ -33,10 +45,6 @@ public static class Scenes
 		GameObject intro = Obj("Intro");
 		Add<IntroductionSceneScript>(intro, s => { s._splashList = new[] { Mat("Splash1"), Mat("Splash2") }.ToList(); s._wellBalancedSplash = Mat("Title"); s._screenSupport = screen; });
 		Add<SoundManager>(intro);
-		Add<CheckVersionAndWipeDataScript>(intro, s => s._versionNumber = "1");
-		// A returning player's tap on the intro skips to the profile list.
-		AutoChangeLevelScript skip = Add<AutoChangeLevelScript>(screen, s => { s._nextScene = "WBProfileManagerScene"; s._autoChange = false; });
-		Add<ClickAndChangeLevelScript>(screen, s => s._changeLevelScript = skip);
 		if (GameObject.Find("aaaAmbientMusic") == null)
 		{
 			GameObject music = Obj("aaaAmbientMusic");

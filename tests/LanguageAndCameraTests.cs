@@ -74,7 +74,6 @@ public class LanguageAndCameraTests : GameTest
 		Assert.Null(Cam.GetComponent<InvertedDragObjectScript>());
 		// Two touches pinch along z between -40 and -2, and the release hands the state back.
 		Host.Touch(new Vector2(0, 0), new Vector2(3000, 0));
-		Host.Touch(new Vector2(0, 0), new Vector2(3000, 0));
 		Assert.Equal(GUIScript.GUIState.PinchMode, gui.CurrentState);
 		Host.Touch(new Vector2(0, 0), new Vector2(2900, 0));
 		Assert.Equal(-22.5f, Cam.position.z, 3);

@@ -37,8 +37,9 @@ public class MenuTests : GameTest
 	[Fact]
 	public void J1_SplashesThenStartGoesToCreationFirstThenToTheList()
 	{
-		Host.LoadScene("WBIntroductionScene");
-		Host.Frame();
+		Host.LoadScene("WBSplashScene");
+		Host.Wait(5.1f);
+		Assert.Equal("WBIntroductionScene", Application.loadedLevelName);
 		Renderer screen = GameObject.Find("Screen").renderer;
 		Assert.Equal("Splash1", screen.sharedMaterial.name);
 		Host.Wait(3.1f);
@@ -148,41 +149,49 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J19_ATapSkipsOnlyOnceLaunchedAndQuitButtonOrDelayQuits()
+	public void J19_TheSplashChangesAfterADelayOrOnATapOnceLaunchedAndQuitQuits()
 	{
-		Host.LoadScene("WBIntroductionScene");
+		// A first launch: a tap does nothing, the intro comes after 5 s.
+		Host.LoadScene("WBSplashScene");
+		Host.Click(null);
+		Host.Wait(4.9f);
+		Assert.Equal("WBSplashScene", Application.loadedLevelName);
+		Host.Wait(0.2f);
+		Assert.Equal("WBIntroductionScene", Application.loadedLevelName);
 		Host.Click(GameObject.Find("QuitButton"));
 		Assert.True(Application.quitRequested);
 		Assert.Equal("WBIntroductionScene", Application.loadedLevelName);
-		Application.quitRequested = false;
 		Host.Wait(6.2f);
 		Host.ClickGUI("START THE GAME");
-		Host.LoadScene("WBIntroductionScene");
+		// Once launched, a tap skips the splash, and the intro's widgets keep their clicks.
+		Host.LoadScene("WBSplashScene");
 		Host.Click(null);
 		Host.Frame();
-		Assert.Equal("WBProfileManagerScene", Application.loadedLevelName);
-		AutoChangeLevelScript quit = new GameObject().AddComponent<AutoChangeLevelScript>();
-		quit._nextScene = "QUIT";
-		Host.Wait(4.9f);
-		Assert.False(Application.quitRequested);
-		Host.Wait(0.2f);
-		Assert.True(Application.quitRequested);
+		Assert.Equal("WBIntroductionScene", Application.loadedLevelName);
+		Host.Click(GameObject.Find("MusicUnit1"));
+		Host.Frame();
+		Assert.Equal(1, PlayerPrefs.GetInt("MusicVolume"));
+		Assert.Equal("WBIntroductionScene", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void J20_ANewVersionWipesPrefsAndFilesOnce()
+	public void J20_ANewVersionWipesPrefsAndFilesOnceBeforeTheIntroReadsThem()
 	{
-		Host.LoadScene("WBIntroductionScene");
+		Host.LoadScene("WBSplashScene");
 		Host.Frame();
 		Profile();
-		PlayerPrefs.SetInt("LastProfile", 0);
-		Host.LoadScene("WBIntroductionScene");
+		PlayerPrefs.SetInt("MusicVolume", 1);
+		Host.LoadScene("WBSplashScene");
 		Host.Frame();
-		Assert.True(File.Exists(InSave("profile_0.xml")) && PlayerPrefs.HasKey("LastProfile"));
-		new GameObject().AddComponent<CheckVersionAndWipeDataScript>()._versionNumber = "2";
+		Assert.True(File.Exists(InSave("profile_0.xml")) && PlayerPrefs.HasKey("MusicVolume"));
+		// The data of an earlier version, whose marker this version does not find.
+		File.Delete(InSave("Version_1.txt"));
+		Host.LoadScene("WBSplashScene");
 		Host.Frame();
-		Assert.False(PlayerPrefs.HasKey("LastProfile"));
-		Assert.Equal(new[] { InSave("Version_2.txt") }, Directory.GetFileSystemEntries(Save));
+		Assert.False(PlayerPrefs.HasKey("MusicVolume"));
+		Assert.Equal(new[] { InSave("Version_1.txt") }, Directory.GetFileSystemEntries(Save));
+		Host.Wait(5.1f);
+		Assert.Equal(3, GameObject.Find("MusicSlider").GetComponent<SliderGroupScript>().Value);
 	}
 
 	[Fact]

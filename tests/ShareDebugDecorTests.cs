@@ -79,16 +79,19 @@ public class ShareDebugDecorTests : GameTest
 		Profile();
 		Open("WBPlayScene");
 		Animation recorder = GameObject.Find("CloudRecorder").animation;
-		Host.Wait(4.5f);
+		// The cloud is moved along x by the time while it is recorded.
+		Transform cloud = GameObject.Find("Cloud").transform;
+		for (float end = Time.time + 4.5f; Time.time < end; Host.Frame()) cloud.localPosition = new Vector3(Time.time, 0, 0);
 		// 30 points each, at most 10 a second, by both parts, whose recorders then go.
 		AnimationClip clip = recorder.GetClip("CloudRecorder");
 		Assert.InRange(clip.length, 2.9f, 4.5f);
 		Assert.Empty(recorder.GetComponentsInChildren<MyPTAScript>());
-		// Played back, the clip puts the cloud where it was recorded.
-		Transform cloud = GameObject.Find("Cloud").transform;
-		cloud.localPosition = new Vector3(9, 9, 9);
+		// Played back, the clip moves the cloud as it was recorded: a second further on.
 		recorder.Play("CloudRecorder");
-		Assert.Equal(Vector3.zero, cloud.localPosition);
+		Host.Wait(0.5f);
+		float x = cloud.localPosition.x;
+		Host.Wait(1);
+		Assert.Equal(x + 1, cloud.localPosition.x, 0.1f);
 	}
 
 	[Fact]

@@ -104,10 +104,14 @@ namespace UnityEngine
 			Frame();
 		}
 
+		// Fingers first put down stay for two frames: a script added on the first (a pinch) takes
+		// its start on the second.
 		public static void Touch(params Vector2[] positions)
 		{
+			bool down = Input.touchCount < positions.Length;
 			Input.touches = positions.Select(p => new Touch { position = p }).ToArray();
 			Frame();
+			if (down) Frame();
 		}
 
 		// The texts of the scene's active text meshes.
