@@ -11,15 +11,15 @@ public class NeededCases{
 		Solid = original.Solid;
 		Force = original.Force;
 
-		Cursor = original.Cursor;
-
-		// The toggle setters below recount cases and set Cursor back to 1. The copied count and
-		// cursor are therefore overwritten.
+		// The toggle setters below recount cases and set Cursor back to 1, so the cursor is
+		// copied after them.
 		_numberOfCases = original.NumberOfCases;
 		PlusX = original.PlusX;
 		MinusX = original.MinusX;
 		PlusY = original.PlusY;
 		MinusY = original.MinusY;
+
+		Cursor = original.Cursor;
 	}
 
 	public NeededCases()

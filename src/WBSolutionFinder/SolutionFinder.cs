@@ -99,6 +99,7 @@ namespace WBSolutionFinder
 		
 		public void CreateListOfCases(List<List<WBForce>> listOfForces)
 		{
+			ListOfCases.Clear();
 			ListOfCases.Add(-1, new NeededCases(){Id = -1, Solid = -1, Force = -1, PlusX = true, MinusX = false, PlusY = true, MinusY = false});
 			RecursiveCreateListOfCases(listOfForces, -1, 0);
 			SetSolidsAndForces(listOfForces);

@@ -9,17 +9,17 @@ namespace Mathematics.RationalNumbers
 		#region Ranges
 		public static List<Rational> Range(Rational q, Rational lowerbound, Rational upperBound)
 		{
-			// The first value is the lower bound snapped to a multiple of q. The do-while always
-			// adds it, even when it is not below upperBound.
+			// The first value is the lower bound snapped to a multiple of q. It is added only when
+			// it is below upperBound.
 			Rational cmin = Rational.Ceiling(lowerbound, q); //minimum of increment within the bounds
 			Rational cindex = cmin; //index for increment
 			Rational cmax = Rational.Ceiling(upperBound, q);
 			List<Rational> res = new List<Rational>();
-			do
+			while (cindex < upperBound)
 			{
 				res.Add(cindex);
 				cindex += q;
-			} while (cindex < upperBound);
+			}
 			// The upper bound is always appended, whether or not it is a multiple of q. If
 			// Ceiling(0, 1/4) is 0, then Range(1/4) gives 0, 1/4, 1/2, 3/4, 1.
 			res.Add(upperBound);
