@@ -164,7 +164,7 @@ public class ExplodeConstruction
             }
             else
             {
-                int rnd = UnityEngine.Random.Range(0,ListOfPivots[ListOfPivots.Count].Count-1);
+                int rnd = UnityEngine.Random.Range(0,ListOfPivots[ListOfPivots.Count].Count);
                 WBPhysicComponent elt = ListOfPivots[ListOfPivots.Count][rnd];
                 if(elt == null || elt.Parent == null || elt.Parent.Script == null || elt.Parent.Script.gameObject == null)
                 {
@@ -244,7 +244,7 @@ public class ExplodeConstruction
                         if (wbAnchor is WBSoftRigidPivot)
                         {
                             var finalResult = GetValidSons(wbAnchor);
-                            if (finalResult != null)
+                            if (finalResult.Count > 0)
                             {
                                 validSons.Add(wbPhysicComponent);
                             }

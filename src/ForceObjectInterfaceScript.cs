@@ -41,9 +41,9 @@ public class ForceObjectInterfaceScript : MonoBehaviour
             if (plane.Raycast(camray, out distance))
             {
                 Vector3 targetPoint = camray.GetPoint(distance);
-                // Rounds to one decimal so the hit point can match a cube position exactly; any
-                // other offset misses.
-                targetPoint = new Vector3((float)Math.Round(targetPoint.x, 1), (float)Math.Round(targetPoint.y, 1), (float)Math.Round(targetPoint.z, 1));
+                // Rounds to the grid, where the cubes are placed, so a click anywhere on a cube
+                // matches its position.
+                targetPoint = new Vector3(Mathf.RoundToInt(targetPoint.x), Mathf.RoundToInt(targetPoint.y), Mathf.RoundToInt(targetPoint.z));
                 if (_increaseMinCube.transform.position == targetPoint)
                 {
                     ChangeForceValue(true, 1);

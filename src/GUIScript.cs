@@ -443,14 +443,13 @@ public class GUIScript : MonoBehaviour
         else
         {
             Max = -1;
-            Min = -1;
         }
         _solverMax = finder.GoodSolution;
     }
 
     /// <summary>
-    /// Min runs before Max. Either pass can set both bounds to -1 on failure, so a failing max pass
-    /// also erases a good Min. ChangedSinceLastSolve is cleared only after both passes return.
+    /// Min runs before Max. A failing min pass sets both bounds to -1, a failing max pass Max only.
+    /// ChangedSinceLastSolve is cleared only after both passes return.
     /// </summary>
     private static void TrySolve(WBInitialGlobalPivot gpivot)
     {

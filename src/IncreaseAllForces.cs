@@ -81,10 +81,11 @@ public class IncreaseAllForces : MonoBehaviour {
 	void OnGUI() {
 		if (GUI.Button(new Rect(0,Screen.height-100,150,50), "Increase!")) {
 			GetForceObjects();
-			// Pressing again sets the flag false, and the running loop ends at its next check
-			// within a second.
+			// Pressing again sets the flag false; the running loop is stopped at once, so a new
+			// press starts the only one.
 			IsIncreasing = !IsIncreasing;
-			StartCoroutine(IncreaseForces ());
+			StopCoroutine("IncreaseForces");
+			StartCoroutine("IncreaseForces");
 		}
 	}
 

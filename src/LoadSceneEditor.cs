@@ -46,8 +46,7 @@ public class LoadSceneEditor : MonoBehaviour {
 		
 		GUILayout.BeginHorizontal();
 
-		// Ten custom slots in columns of three; the fourth column holds only slot 10, and no i % 3
-		// == 2 comes after it.
+		// Ten custom slots in columns of three; the fourth column holds only slot 10, closed after it.
 		for (int i =0; i<10; i++) {
 			if (i % 3 == 0) {
 				GUILayout.BeginVertical();
@@ -59,7 +58,7 @@ public class LoadSceneEditor : MonoBehaviour {
 				Application.LoadLevel (string.Format("WBEditorScene",i));
 			}
 
-			if (i % 3 == 2) {
+			if (i % 3 == 2 || i == 9) {
 				GUILayout.EndVertical();
 			} 
 		}

@@ -93,7 +93,7 @@ public class LoadScenePlay : MonoBehaviour {
 				Application.LoadLevel (string.Format("WBPlayScene",i));
 			}
 			
-			if (i % 3 == 2) {
+			if (i % 3 == 2 || i == 9) {
 				GUILayout.EndVertical();
 			} 
 		}

@@ -75,8 +75,8 @@ public class LocalisationKit
                     continue;
                 }
 
-                // The same text appearing twice in one row throws on Add.
-                _languagesInverted[line.Head].Add(line.Tail.ElementAt(i), idLanguage.Tail.ElementAt(i));
+                // The same text appearing twice in one row maps back to the later id.
+                _languagesInverted[line.Head][line.Tail.ElementAt(i)] = idLanguage.Tail.ElementAt(i);
                 _languages[line.Head].Add(idLanguage.Tail.ElementAt(i), line.Tail.ElementAt(i));
             }
         }
@@ -94,8 +94,8 @@ public class LocalisationKit
             // Text that is not found in the starting language is returned unchanged.
             return searchKey;
         }
-        // Throws KeyNotFoundException if the target language has no entry for this id.
-        return _languages[secondLanguage][searchKey];
+        // An id that the target language leaves empty is returned as it was given.
+        return _languages[secondLanguage].ContainsKey(searchKey) ? _languages[secondLanguage][searchKey] : text;
     }
 
     public void TranslateAllOnScreen(string oldLanguage, string newLanguage)
@@ -190,8 +190,9 @@ public class LocalisationKit
         var newSearch = head.Concat(tail).Reverse(); //commence à objet précédent et termine à objet langPos+1
 
         //Récupération du premier objet de la liste ayant le même nombre d'éléments dans le dico
-        var first = newSearch.First(lang => lang.Value.Count == _languages[language].Count);
-        return first.Key;
+        // With none of the same count, the neighbour is taken all the same.
+        var first = newSearch.FirstOrDefault(lang => lang.Value.Count == _languages[language].Count);
+        return first.Key ?? newSearch.First().Key;
     }
     public string GetNextLanguage(string language)
     {
@@ -201,8 +202,9 @@ public class LocalisationKit
         var newSearch = head.Concat(tail); //commence à objet suivant et termine à objet langPos-1
 
         //Récupération du premier objet de la liste ayant le même nombre d'éléments dans le dico
-        var first = newSearch.First(lang => lang.Value.Count == _languages[language].Count);
-        return first.Key;
+        // With none of the same count, the neighbour is taken all the same.
+        var first = newSearch.FirstOrDefault(lang => lang.Value.Count == _languages[language].Count);
+        return first.Key ?? newSearch.First().Key;
     }
 
     private int FindLanguagePosition( string language)

@@ -115,7 +115,7 @@ public class MyPTAScript : MonoBehaviour
 	/// Whether or not the PTA tool will stop recording animations/aspects of physics.
 	/// </summary>
 	private bool _stopRecording;
-	public bool StopRecording { get {return _stopRecording;} set {_stopRecording = true;} }
+	public bool StopRecording { get {return _stopRecording;} set {_stopRecording = value;} }
     //Use this for initialization
 	void Awake()
 	{

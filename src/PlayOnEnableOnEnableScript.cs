@@ -25,10 +25,9 @@ public class PlayOnEnableOnEnableScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unity only calls OnBecameInvisible; with this spelling the method is not called by the
-    /// engine.
+    /// Stops the clip when the object leaves the view.
     /// </summary>
-    void OnBecameInVisible()
+    void OnBecameInvisible()
     {
         if (animation["OnEnable"] != null)
         {

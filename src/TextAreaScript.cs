@@ -38,7 +38,7 @@ public class TextAreaScript : MonoBehaviour {
 	private void SetTextInRenderMesh(string text) {
 		if (_textMesh != null && _box != null) {
 			_textMesh.text = string.Empty;
-			int afterLastSep = 0;
+			int afterLastSep = -1;
 			for(int i = 0; i < text.Length; ++i) {
 				// Char 8 counts as a break point along with space, period and comma.
 				if(text[i] == ' ' || text[i] == 8 || text[i] == '.' || text[i] == ',') {
@@ -46,8 +46,9 @@ public class TextAreaScript : MonoBehaviour {
 				}
 				_textMesh.text += text[i];
 				// When the rendered text sticks out of the box, the part after the last break
-				// point moves to a new line. The break character itself is dropped.
-				if(_textMesh.renderer.bounds.min.x < _box.bounds.min.x || _textMesh.renderer.bounds.max.x > _box.bounds.max.x) {
+				// point moves to a new line. The break character itself is dropped. A word before
+				// any break point stays whole on its line.
+				if(afterLastSep >= 0 && (_textMesh.renderer.bounds.min.x < _box.bounds.min.x || _textMesh.renderer.bounds.max.x > _box.bounds.max.x)) {
 					string toAdd = _textMesh.text.Substring(afterLastSep + 1, _textMesh.text.Length - afterLastSep-1);
 					_textMesh.text = _textMesh.text.Substring(0, afterLastSep);
 					_textMesh.text += "\n";

@@ -127,8 +127,8 @@ public class TutorialScript : MonoBehaviour
 		else
 		   _textZonePrefab.SetActiveRecursively(true);
 
-		// One scene snapshot serves both the deactivate and activate passes below; objects already
-		// inactive do not appear in it.
+		// This scene snapshot serves the deactivate pass below; objects already inactive do not
+		// appear in it, so the activate pass looks through all objects.
 		GameObject[] objects = (GameObject[])FindSceneObjectsOfType(typeof(GameObject));
 
 
@@ -237,7 +237,7 @@ public class TutorialScript : MonoBehaviour
 			}
 		}
 
-		foreach(GameObject go in objects)
+		foreach(GameObject go in Resources.FindObjectsOfTypeAll(typeof(GameObject)))
 		{
 			if(CurrentTutorialStep.ActivatedObjects != null && CurrentTutorialStep.ActivatedObjects.Contains(go.name))
 			{
@@ -254,9 +254,10 @@ public class TutorialScript : MonoBehaviour
 				ClickablePlaneScript plane = go.GetComponent<ClickablePlaneScript>();
 				if(plane == null)
 					plane = go.AddComponent<ClickablePlaneScript>();
-				// The next id is read when clicked; -1 or an id not in the data ends the tutorial.
+				// The next id is taken as the button is wired; -1 or an id not in the data ends the
+				// tutorial.
+	   			int nexteltid = elt.TutoEltID;
 				Action action = delegate() {
-		   			int nexteltid = elt.TutoEltID;
 		   			if(nexteltid != -1 && CurrentTutorialData.TutorialElements.Any( element => element.ID.Equals( nexteltid )) ) 
 		   			{
 						TutorialElement next = CurrentTutorialData.TutorialElements.First( elt2 => elt2.ID.Equals( nexteltid ) );
@@ -335,6 +336,10 @@ public class TutorialScript : MonoBehaviour
 					}
 				}
 			};
+			// The first step was applied in OnEnable, before these handlers: its text is set again
+			// so that a text read at once counts as read.
+			if(CurrentTutorialStep != null)
+				TextZone.Text = CurrentTutorialStep.Text;
 		}
 	}
 
@@ -372,9 +377,8 @@ public class TutorialScript : MonoBehaviour
         	Debug.LogError("ERROR:  Tutorial Script, smth happenned while deserializing tutorialdata : " + e.Message);
     	}
     	s.Close();
-		// Returns true even when deserialization failed, in which case CurrentTutorialData stays
-		// unset.
-		return true;	
+		// Returns false when deserialization failed.
+		return CurrentTutorialData != null;	
 	}
 
 	private bool _initialized;

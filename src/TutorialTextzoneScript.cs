@@ -36,7 +36,7 @@ public class TutorialTextZoneScript : MonoBehaviour
 			_nextTextButton.Clicked += NextLines;
 		if(_previousTextButton != null)
 			_previousTextButton.Clicked += PreviousLines;
-		// An empty handler keeps the event from being null when AssignLines invokes it.
+		// An empty handler keeps the event from being null once started.
 		Finished_Read += delegate() {};
 	}
 
@@ -113,7 +113,7 @@ public class TutorialTextZoneScript : MonoBehaviour
 
 		// Reached whenever the last page is shown, so paging back and forward again raises the
 		// event again.
-		if(i >= _computedLines.Count)
+		if(i >= _computedLines.Count && Finished_Read != null)
 		{
 			Finished_Read();
 		}

@@ -266,6 +266,8 @@ public class WBProfileManager
         {
             level.MinAchieved = true;
             level.MinValue = totalOfForces;
+            if (!level.Achieved)
+                level.MaxValue = totalOfForces;
         }
         else if (!level.Achieved)
         {

@@ -44,6 +44,28 @@ public class LanguageAndCameraTests : GameTest
 	}
 
 	[Fact]
+	public void ALanguageWithATextTwiceOrAnEmptyCellLoadsAndTheButtonMovesOn()
+	{
+		string root = Resources.Root;
+		Resources.Root = Save;
+		File.WriteAllText(Path.Combine(Save, "LocFile.txt"), "id;LANGUAGE;QUIT;CREDITS;SHARE;TWEET\r\nEnglish;English;Quit;Credits;Share;Share\r\nFrench;Français;Quitter;;Partager;Tweeter\r\n");
+		try
+		{
+			Application.systemLanguage = SystemLanguage.French;
+			Host.LoadScene("WBIntroductionScene");
+			Host.Frame();
+			// French misses an entry, so the screen keeps its ids; the button goes on to English.
+			Assert.Equal(new[] { "LANGUAGE", "QUIT", "CREDITS" }, Host.Texts());
+			Host.Click(GameObject.Find("LanguageButton"));
+			Assert.Equal(new[] { "English", "Quit", "Credits" }, Host.Texts());
+			Assert.Equal("English", PlayerPrefs.GetString("Language"));
+			// A text translated by itself, as the tutorial's lines are, keeps an id that French leaves empty.
+			Assert.Equal("CREDITS", LocalisationKit.Instance.Translate("id", "French", "CREDITS"));
+		}
+		finally { Resources.Root = root; }
+	}
+
+	[Fact]
 	public void J13_EditorWheelZoomDragAndPinchStayInTheirLimits()
 	{
 		Profile();

@@ -21,12 +21,19 @@ public class PlayTests : GameTest
 
 	internal static WBDataRoot Read(string file) { return (WBDataRoot)new System.Xml.Serialization.XmlSerializer(typeof(WBDataRoot)).Deserialize(new StringReader(File.ReadAllText(file))); }
 
-	// Level 1 in the play scene, once the camera has framed it.
+	// The current level, level 1 unless set, in the play scene, once the camera has framed it.
 	static void PlayLevel1()
 	{
 		Profile();
 		Host.LoadScene("WBPlayScene");
 		Host.Wait(2);
+	}
+
+	// The first custom level in the play scene, in edit mode.
+	static void PlayCustomLevel()
+	{
+		LoadScenePlay.CurrentLevel = "custom_1";
+		PlayLevel1();
 	}
 
 	// The first profile's level statuses as read back from its file.
@@ -52,6 +59,13 @@ public class PlayTests : GameTest
 		Host.Frame();
 		Assert.True(lost == null);
 		Assert.Equal(2, ForceObjects.Length);
+		// Selected, the pan's panel steps its value from anywhere on a cube.
+		Host.MoveMouse(new Vector3(2, 0, 0));
+		Host.Click(null);
+		Host.Wait(1);
+		Host.MoveMouse(new Vector3(1.3f, -0.7f, -1));
+		Host.Click(null);
+		Assert.Equal(1, pan.GetComponent<WBForceObjectScript>().Data.ForceValue);
 	}
 
 	[Fact]
@@ -94,12 +108,29 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void J7_ALossBreaksTheJointsAboveAForceAndNotAPivotHoldingNone()
+	{
+		PlayCustomLevel();
+		Drop("HorizontalBar5", -2, 0, "HorizontalBars");
+		// A bar and a pivot under each local pivot; a balloon, which nothing balances, under the right one only.
+		GameObject loaded = Drop("LocalPivot", 2, 0, "Anchors");
+		GameObject empty = Drop("LocalPivot", -2, 0, "Anchors");
+		foreach (int x in new[] { 2, -2 })
+		{
+			Drop("VerticalBar3", x, 0, "VerticalBars");
+			Drop("FixedPivot", x, -2, "Anchors");
+		}
+		Drop("Balloon", 2, -2);
+		Host.ClickGUI("Play");
+		Host.Wait(8);
+		Assert.Single(loaded.GetComponents<ConfigurableJoint>());
+		Assert.Equal(2, empty.GetComponents<ConfigurableJoint>().Length);
+	}
+
+	[Fact]
 	public void J8_ACustomLevelBuiltInEditModeIsSavedAndReadBack()
 	{
-		Profile();
-		LoadScenePlay.CurrentLevel = "custom_1";
-		Host.LoadScene("WBPlayScene");
-		Host.Wait(2);
+		PlayCustomLevel();
 		Drop("HorizontalBar5", -2, 0, "HorizontalBars");
 		Drop("FixedPivot", 1, 0, "Anchors");
 		Drop("FixedPivot", 2, 0, "Anchors");
@@ -116,10 +147,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void J14_PlacedPiecesSoundTheirPosePivotsTheirMovementAndABrokenPivotItsCrack()
 	{
-		Profile();
-		LoadScenePlay.CurrentLevel = "custom_1";
-		Host.LoadScene("WBPlayScene");
-		Host.Wait(2);
+		PlayCustomLevel();
 		GameObject bar = Drop("HorizontalBar5", -2, 0, "HorizontalBars");
 		Assert.True(bar.audio.clip.name == "Pose" && bar.audio.isPlaying);
 		// A balloon alone on a bar that hangs from a local pivot: nothing balances it.
@@ -133,6 +161,22 @@ public class PlayTests : GameTest
 		// Some seconds later the structure breaks apart, from the local pivot's joint to the bar.
 		for (int i = 0; i < 200 && pivot.GetComponents<ConfigurableJoint>().Length == 2; i++) Host.Frame();
 		Assert.Equal("Break", pivot.audio.clip.name);
+	}
+
+	[Fact]
+	public void J12_AFirstStepReadAtOnceWiresItsButtonAndShowsAHiddenObject()
+	{
+		Profile();
+		Host.LoadScene("WBPlayScene");
+		StartTutorialWithDelayScript starter = GameObject.Find("TutorialStarter").GetComponent<StartTutorialWithDelayScript>();
+		string xml = System.Text.RegularExpressions.Regex.Replace(starter._tutorialData.text, @"TUTO_WELCOME\s+TUTO_GOAL\s+TUTO_NEXT", "TUTO_WELCOME");
+		starter._tutorialData = new TextAsset { text = xml.Replace("<DesactivatedObjects>", "<ActivatedObjects><string>FollowButton</string></ActivatedObjects><DesactivatedObjects>") };
+		GameObject.Find("FollowButton").SetActiveRecursively(false);
+		Host.Wait(1.5f);
+		Assert.NotNull(GameObject.Find("FollowButton"));
+		Assert.True(Enabled("NextStepButton"));
+		Assert.Single(GameObject.Find("Tutorial").GetComponent<TutorialScript>().CreatedHighlightedZones);
+		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("Error"));
 	}
 
 	static bool Enabled(string name) { return GameObject.Find(name).GetComponent<ClickablePlaneScript>().enabled; }

@@ -63,11 +63,18 @@ public class ShareDebugDecorTests : GameTest
 		WBForceObject balloon = ((WBForceObjectScript)Object.FindObjectOfType(typeof(WBForceObjectScript))).Data;
 		Host.ClickGUI("Increase!");
 		Assert.Equal(10, balloon.ForceValue);
-		Host.Wait(1);
+		// Pressed off and on again within a second, one loop goes on: at once, then a second later.
+		Host.Wait(0.5f);
+		Host.ClickGUI("Increase!");
+		Host.ClickGUI("Increase!");
 		Assert.Equal(20, balloon.ForceValue);
+		Host.Wait(0.7f);
+		Assert.Equal(20, balloon.ForceValue);
+		Host.Wait(0.5f);
+		Assert.Equal(40, balloon.ForceValue);
 		Host.ClickGUI("Increase!");
 		Host.Wait(3);
-		Assert.Equal(20, balloon.ForceValue);
+		Assert.Equal(40, balloon.ForceValue);
 		Host.Logs.Clear();
 		Host.Click(GameObject.Find("DebugPlane"));
 		Assert.Equal(new[] { "Down", "Up", "Full" }.Select(s => "Warning: I'm " + s + " Clicked :DebugPlane"), Host.Logs);

@@ -76,7 +76,7 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void CreditsTextWrapsAtSpacesInsideItsBox()
+	public void CreditsTextWrapsAtSpacesInsideItsBoxAndKeepsALongFirstWord()
 	{
 		Scene("WBIntroductionScene");
 		GameObject credits = Find("Credits");
@@ -86,6 +86,10 @@ public class WidgetTests : GameTest
 		string[] lines = credits.GetComponent<TextMesh>().text.Split('\n');
 		Assert.True(lines.Length > 2 && lines.All(l => l.Length <= 40));
 		Assert.Equal(text, string.Join(" ", lines));
+		// A first word wider than the box stays whole on its line.
+		credits.GetComponent<TextAreaScript>().Text = new string('w', 50) + " end";
+		Host.Frame();
+		Assert.Equal(new string('w', 50) + "\nend", credits.GetComponent<TextMesh>().text);
 	}
 
 	[Fact]
