@@ -108,13 +108,13 @@ namespace PLNELibrary
 						if (copy[i][colBestSolution] < 0 && copy[i][size.columns - 1] >= 0)
 							continue;
 						
-						Rational actAux = copy[i][size.columns - 1] / copy[i][colBestSolution];
+						Rational ratio = copy[i][size.columns - 1] / copy[i][colBestSolution];
 						
 						// Minimum non-negative ratio test; the first non-negative ratio is
 						// accepted even when it is larger than the starting minDiv of 0.
-						if (actAux < minDiv && actAux >= 0 || (pivotLine == -1 && actAux >= 0))
+						if (ratio < minDiv && ratio >= 0 || (pivotLine == -1 && ratio >= 0))
 						{
-							minDiv = actAux;
+							minDiv = ratio;
 							pivotLine = i;
 						}
 					}
@@ -280,15 +280,15 @@ namespace PLNELibrary
 						{
 							if (resultMatrix[i][j] == -1)
 							{
-								bool b = true;
+								bool zeroElsewhere = true;
 								for (int k = 0; k < aux.lines - 1; k++)
 								{
 									if (k == i || 0 == resultMatrix[k][j])
 										continue;
 									
-									b = false;
+									zeroElsewhere = false;
 								}
-								if (b)
+								if (zeroElsewhere)
 								{
 									resultMatrix[i][0] = j;
 								}
@@ -357,7 +357,7 @@ namespace PLNELibrary
 				return null;
 			}
 			
-			var line = this.VariablesAreWhole(numberOfVariables, copy);
+			var line = this.MostFractionalLine(numberOfVariables, copy);
 			
 			if (line == -1)
 			{
@@ -376,25 +376,25 @@ namespace PLNELibrary
 			Rational[][] branch2;
 			this.CreateBranches(matrix, copy, line, out branch1, out branch2);
 			
-			bool ok1 = false, ok2 = false;
+			bool failed1 = false, failed2 = false;
 			
 			branch1 = this.WholeNumbersSimplexCheckAndSolve(branch1, numberOfVariables);
 			if (branch1 == null)
 			{
-				ok1 = true;
+				failed1 = true;
 			}
 			
 			branch2 = this.WholeNumbersSimplexCheckAndSolve(branch2, numberOfVariables);
 			if (branch2 == null)
 			{
-				ok2 = true;
+				failed2 = true;
 			}
 			
-			if (ok1 && ok2)
+			if (failed1 && failed2)
 			{				
 				return null;
 			}
-			else if (!ok1 && !ok2)
+			else if (!failed1 && !failed2)
 			{
 				// On ties the second branch is kept.
 				if (branch1[branch1.Count() - 1][branch1[0].Count() - 1] > branch2[branch2.Count() - 1][branch2[0].Count() - 1])
@@ -410,7 +410,7 @@ namespace PLNELibrary
 			}
 			else
 			{
-				if (ok1)
+				if (failed1)
 				{
 					this.CheckAndSaveResult(branch2);
 					return branch2;
@@ -513,7 +513,7 @@ namespace PLNELibrary
 		}
 		
 		//Returns the line which the fractional part is the biggest
-		private int VariablesAreWhole(int numberOfVariables, Rational[][] copy)
+		private int MostFractionalLine(int numberOfVariables, Rational[][] copy)
 		{
 			
 			var size = new
@@ -651,10 +651,10 @@ namespace PLNELibrary
 			{
 				// Maps each tableau column back to its caller key through matchingList; rows whose
 				// index has no entry are ignored.
-				var action = this.matchingList.Where(kvp => kvp.Value == matrix[i][0]);
-				if (action.Count() != 0)
+				var matches = this.matchingList.Where(kvp => kvp.Value == matrix[i][0]);
+				if (matches.Count() != 0)
 				{
-					this.results.Add(action.First().Key, matrix[i][size.columns - 1]);
+					this.results.Add(matches.First().Key, matrix[i][size.columns - 1]);
 				}
 			}
 		}
@@ -704,7 +704,7 @@ namespace PLNELibrary
 				return null;
 			}
 
-			int line = this.VariablesAreWhole(numberOfVariables, matrix);
+			int line = this.MostFractionalLine(numberOfVariables, matrix);
 			if (line == -1)
 			{
 				this.CheckAndSaveResult(matrix);
