@@ -198,8 +198,7 @@ namespace PLNELibrary
 			//SIMPLEX
 			if (wrongLines.Count() == 0)
 			{
-				var result = SimplexFunc(matrix, numberOfVariables);
-				return result;
+				return SimplexFunc(matrix, numberOfVariables);
 			}
 			
 			// One extra objective row for phase one, and one column per recorded row, placed just
@@ -328,8 +327,7 @@ namespace PLNELibrary
 
 			resultLossMatrix[size.lines - 1][size.columns - 1] = resultMatrix[aux.lines - 2][aux.columns -1];
 			
-			var ress = SimplexFunc(resultLossMatrix, numberOfVariables);
-			return ress;
+			return SimplexFunc(resultLossMatrix, numberOfVariables);
 		}
 		
 		/// <summary>

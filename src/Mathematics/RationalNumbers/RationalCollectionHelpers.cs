@@ -13,7 +13,6 @@ namespace Mathematics.RationalNumbers
 			// it is below upperBound.
 			Rational cmin = Rational.Ceiling(lowerbound, q); //minimum of increment within the bounds
 			Rational cindex = cmin; //index for increment
-			Rational cmax = Rational.Ceiling(upperBound, q);
 			List<Rational> res = new List<Rational>();
 			while (cindex < upperBound)
 			{
@@ -56,8 +55,7 @@ namespace Mathematics.RationalNumbers
 			{
 				// Min() throws on an empty sequence, which happens when no value is <= value. The
 				// catch turns that into null.
-				Rational result = value - rationals.Where(r => value >= r).Select(r => value - r).Min();
-				return result;
+				return value - rationals.Where(r => value >= r).Select(r => value - r).Min();
 			}
 			catch
 			{
@@ -71,8 +69,7 @@ namespace Mathematics.RationalNumbers
 			{
 				// Same as Floor: with no candidate >= value, the empty Min() throws and null is
 				// returned.
-				Rational result = value + rationals.Where(r => r >= value).Select(r => r - value).Min();
-				return result;
+				return value + rationals.Where(r => r >= value).Select(r => r - value).Min();
 			}
 			catch
 			{
