@@ -82,23 +82,23 @@ namespace WBForcesToMatrix
             // later as well as the bound rows; temp.Count - 1 leaves the objective row as it is.
             for (var solid = 0; solid < solidCount; solid++)
             {
-                for (var var = 0; var < forces[solid].Count; var++)
+                for (var forceNumber = 0; forceNumber < forces[solid].Count; forceNumber++)
                 {
-                    if (forces[solid][var].ForceObject)
+                    if (forces[solid][forceNumber].ForceObject)
                     {
-                        if (forces[solid][var].X.Max < 0 || forces[solid][var].X.Min < 0)
+                        if (forces[solid][forceNumber].X.Max < 0 || forces[solid][forceNumber].X.Min < 0)
                         {
                             for (var i = 0; i < temp.Count - 1; i++)
                             {
-                                temp[i][matchingList[forces[solid][var].X.Id]] *= -1;
+                                temp[i][matchingList[forces[solid][forceNumber].X.Id]] *= -1;
                             }
                         }
 
-                        if (forces[solid][var].Y.Max < 0 || forces[solid][var].Y.Min < 0)
+                        if (forces[solid][forceNumber].Y.Max < 0 || forces[solid][forceNumber].Y.Min < 0)
                         {
                             for (var i = 0; i < temp.Count - 1; i++)
                             {
-                                temp[i][matchingList[forces[solid][var].Y.Id]] *= -1;
+                                temp[i][matchingList[forces[solid][forceNumber].Y.Id]] *= -1;
                             }
                         }
                     }
@@ -144,7 +144,7 @@ namespace WBForcesToMatrix
 
                 // The last row is skipped because its column 0 holds the objective's -1 marker,
                 // not a column index.
-                if ((Rational)columnIndex <= dictionary[i][0] && i < lineCount - 1)
+                if (columnIndex <= dictionary[i][0] && i < lineCount - 1)
                 {
                     dictionary[i][0] += 1;
                 }
