@@ -243,18 +243,18 @@ namespace WBSolutionFinder
 		public bool FindBestSolutionWithReducedCases(List<List<WBForce>> listOfForces)
 		{
 			bool bestSolution = false;
-			int debug = Environment.TickCount;
+			int lapStart = Environment.TickCount;
 			WBForce[][] matrix;
 
 			matrix = ListToTab(listOfForces);
 			CreateListOfCases(listOfForces);
-			Console.WriteLine("Creating cases : {0}ms", Environment.TickCount - debug);
+			Console.WriteLine("Creating cases : {0}ms", Environment.TickCount - lapStart);
 			DisplayListOfCases();
 			// ListOfCases was mutated in place, so the setter never ran and the key list must be
 			// rebuilt here before GeneralMoveForward reads it.
 			UpdateListOfKeys();
 
-			debug = Environment.TickCount;
+			lapStart = Environment.TickCount;
 			bool debug_display = false;
 			
 			
@@ -319,8 +319,8 @@ namespace WBSolutionFinder
 				if (debug_display)
 				{
 					DisplayForcesAndSolids(listOfForces);
-					Console.WriteLine("Time elapsed : {0}", Environment.TickCount - debug);
-					debug = Environment.TickCount;
+					Console.WriteLine("Time elapsed : {0}", Environment.TickCount - lapStart);
+					lapStart = Environment.TickCount;
 				
 					Console.WriteLine("Count : {0}, found : {1}", count, bestSolution);
 					
@@ -372,14 +372,14 @@ namespace WBSolutionFinder
 
 		bool GeneralMoveForward()
 		{
-			for (int maxCount = 0; maxCount < ListOfKeys.Count(); maxCount++)
+			for (int keyIndex = 0; keyIndex < ListOfKeys.Count(); keyIndex++)
 			{
 				// When this case advances without wrapping, the carry stops and the search
 				// continues.
-				if (!ListOfCases[ListOfKeys[maxCount]].MoveForward())
+				if (!ListOfCases[ListOfKeys[keyIndex]].MoveForward())
 					break;
 
-				if (maxCount == ListOfKeys.Count() - 1)
+				if (keyIndex == ListOfKeys.Count() - 1)
 					return true;
 			}
 			
