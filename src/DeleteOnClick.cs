@@ -33,7 +33,7 @@ public class DeleteOnClick : MonoBehaviour
         // one level hides the ones below it.
         if (Input.GetMouseButtonUp(0) && _start)
         {
-            bool _flag = true;
+            bool nothingDeleted = true;
             var forceObjects = FindSceneObjectsOfType(typeof (WBForceObjectScript)).Where(
                 obj =>
                 {
@@ -60,11 +60,11 @@ public class DeleteOnClick : MonoBehaviour
             else if (forceObjects.Count == 1)
             {
                 GUIScript.ChangedSinceLastSolve = true;
-                // Plays the destroy sound before deleting; _flag is set but never read afterwards.
+                // Plays the destroy sound before deleting; nothingDeleted is set but never read afterwards.
                 TryToPlay(false);
                 foreach (var forceobject in forceObjects)
                 {
-                    if(forceobject.Data.DeleteComponent()) _flag = false;
+                    if(forceobject.Data.DeleteComponent()) nothingDeleted = false;
                 }
             }
             else
@@ -111,7 +111,7 @@ public class DeleteOnClick : MonoBehaviour
                     {
                         TryToPlay(false);
                         GUIScript.ChangedSinceLastSolve = true;
-                        if (( selectables[0] as WBPhysicComponentScript).Data.DeleteComponent()) _flag = false;
+                        if (( selectables[0] as WBPhysicComponentScript).Data.DeleteComponent()) nothingDeleted = false;
                     }
                 }
                 else
@@ -120,7 +120,7 @@ public class DeleteOnClick : MonoBehaviour
                     {
                         TryToPlay(false);
                         GUIScript.ChangedSinceLastSolve = true;
-                        if ((anchors[0] as WBAnchorScript).Data.DeleteComponent()) _flag = false;
+                        if ((anchors[0] as WBAnchorScript).Data.DeleteComponent()) nothingDeleted = false;
                     }
                 }
             }
