@@ -8,12 +8,12 @@ public class DetectAndSetMaxResolutionScript : MonoBehaviour {
 	}
 
 	private void Start () {
-		int powResol = Screen.currentResolution.width;
+		int maxWidth = Screen.currentResolution.width;
 		Resolution maxResol = Screen.currentResolution;
 		foreach(Resolution currResol in Screen.resolutions) {
 			// Ties in width keep the first match, so height does not decide.
-			if(currResol.width > powResol) {
-				powResol = currResol.width;
+			if(currResol.width > maxWidth) {
+				maxWidth = currResol.width;
 				maxResol = currResol;
 			}
 		}
