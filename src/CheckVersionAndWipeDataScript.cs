@@ -11,24 +11,24 @@ public class CheckVersionAndWipeDataScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		string dirPath = string.Format ("{0}/", Application.persistentDataPath);
-		string versionLocalized = string.Format ("{0}Version_{1}.txt", dirPath, _versionNumber);
+		string versionFile = string.Format ("{0}Version_{1}.txt", dirPath, _versionNumber);
 
-		if (File.Exists (versionLocalized))
+		if (File.Exists (versionFile))
 			return;
 
 		PlayerPrefs.DeleteAll ();
 
-		string[] txtFiles = Directory.GetFiles (dirPath);
-		string[] txtDirs = Directory.GetDirectories (dirPath);
+		string[] files = Directory.GetFiles (dirPath);
+		string[] dirs = Directory.GetDirectories (dirPath);
 
-		foreach (string toDelFiles in txtFiles) {
-			File.Delete(toDelFiles);
+		foreach (string file in files) {
+			File.Delete(file);
 		}
-		foreach (string toDelDir in txtDirs) {
-			Directory.Delete(toDelDir, true);
+		foreach (string dir in dirs) {
+			Directory.Delete(dir, true);
 		}
 		// Writes the marker so the wipe runs once per version.
-		File.CreateText (versionLocalized).Close ();
+		File.CreateText (versionFile).Close ();
 
 		// Reapplies volumes now that the stored prefs are gone.
 		SoundManager.VolumeChanged ();
