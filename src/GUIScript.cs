@@ -756,10 +756,7 @@ public class GUIScript : MonoBehaviour
                 // grid coordinates.
                 var list = FindSceneObjectsOfType(typeof(WBForceObjectScript)).Cast<WBForceObjectScript>().Where(obj =>
                                 {
-                                    var normal = Vector3.back;
-                                    float pointX = 0;
-                                    float pointY = 0;
-                                    var p = new Plane(normal, new Vector3(pointX, pointY, obj.transform.position.z));
+                                    var p = new Plane(Vector3.back, new Vector3(0, 0, obj.transform.position.z));
 
                                     var ray = Camera.main.ScreenPointToRay(
                                         Input.mousePosition);
