@@ -97,8 +97,7 @@ public class ExplodeConstruction
         ListOfPivots.Add(1,new List<WBPhysicComponent>());
         // A WBInitialGlobalPivotScript must be in the scene, or root is null and this throws.
         var root = (WBInitialGlobalPivotScript)(UnityEngine.Object.FindObjectOfType(typeof(WBInitialGlobalPivotScript)));
-        WBInitialGlobalPivot data = root.Data;
-        GetDirectSons(1,data ); 
+        GetDirectSons(1, root.Data);
     }
 
     private void GetDirectSons(int depth, WBAnchor parent)
