@@ -31,9 +31,9 @@ public class GenerateEditLevelIconsScript : MonoBehaviour {
 		{
 			Vector3 pos = new Vector3();
 			pos.z = 0;
-			pos.x = ( (float)(i%_numIconPerLine) )*pad + _minWidth;
+			pos.x = (i%_numIconPerLine)*pad + _minWidth;
 			// Rows go upward: icon 5 with 4 per line sits in row 1 at y = 4 + 1.
-			pos.y = ( (float)(i/_numIconPerLine) )*_heightPadding + _startHeight;
+			pos.y = (i/_numIconPerLine)*_heightPadding + _startHeight;
 			GenerateEditLevelIconAtPos(pos,i);
 		}
 	}
