@@ -68,7 +68,7 @@ public class ClickAndOpenFacebookScript : MonoBehaviour {
 
         // In the caption, <NB> becomes the star count and <LVL> the level ID before escaping;
         // app_id is the only unescaped parameter.
-        string str = ClickAndOpenFacebookScript.ShareUrl +
+        string url = ClickAndOpenFacebookScript.ShareUrl +
             "?app_id=" + AppId +
             "&link=" + WWW.EscapeURL(link) +
             "&picture=" + WWW.EscapeURL(pictureLink) +
@@ -78,7 +78,7 @@ public class ClickAndOpenFacebookScript : MonoBehaviour {
             "&redirect_uri=" + WWW.EscapeURL(redirectUri);
 
 
-        Application.OpenURL(str);
+        Application.OpenURL(url);
 	}
 	#endregion
 
