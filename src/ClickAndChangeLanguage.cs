@@ -6,9 +6,6 @@ using UnityEngine;
 [RequireComponent(typeof(ClickablePlaneScript))]
 public class ClickAndChangeLanguage : MonoBehaviour {
 
-	public ClickAndChangeLanguage() {
-	}
-
 	// Use this for initialization
 	public void Start () {
 		ClickablePlaneScript clickableScript = GetComponent<ClickablePlaneScript> ();

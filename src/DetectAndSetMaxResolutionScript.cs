@@ -4,9 +4,6 @@ using UnityEngine;
 /// Switches to fullscreen at the widest listed resolution and caps the frame rate at 60.
 /// </summary>
 public class DetectAndSetMaxResolutionScript : MonoBehaviour {
-	public DetectAndSetMaxResolutionScript() {
-	}
-
 	private void Start () {
 		int maxWidth = Screen.currentResolution.width;
 		Resolution maxResol = Screen.currentResolution;
