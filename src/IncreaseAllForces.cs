@@ -60,8 +60,7 @@ public class IncreaseAllForces : MonoBehaviour {
 					GetForceObjectsOfSons(grandchild);
 				}
 			} else if (child is WBForceObject) {
-				WBForceObject forceComponent = (WBForceObject)child;
-				ForceObjectsList.Add(forceComponent);
+				ForceObjectsList.Add((WBForceObject)child);
 			}
 		}
 	}

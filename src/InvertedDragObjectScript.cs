@@ -39,8 +39,7 @@ public class InvertedDragObjectScript : MonoBehaviour {
 		// If the ray misses the plane the start positions stay at zero.
 		if (touchPlane.Raycast(ray, out enter))
 		{
-			Vector3 touchPoint = ray.GetPoint(enter);
-			TouchStartPosition = touchPoint;
+			TouchStartPosition = ray.GetPoint(enter);
 			ObjectStartPosition = transform.position;
 		}
 

@@ -120,11 +120,11 @@ public class MyPTAScript : MonoBehaviour
 	void Awake()
 	{
 		//First check for certain flags like: the absolutely presence of audio clips
-		AdaptPitch &= GetComponentInChildren<PlaySoundAlongSpeedScript>() != null ? true : false;
+		AdaptPitch &= GetComponentInChildren<PlaySoundAlongSpeedScript>() != null;
 		// Both flags stay true only if a PlaySoundAlongSpeedScript is on this object or a child.
 		// Awake runs before Start, so Start sizes the Pitches and Volumes arrays from the reduced
 		// flags.
-		AdaptVolume &= GetComponentInChildren<PlaySoundAlongSpeedScript>() != null ? true : false;
+		AdaptVolume &= GetComponentInChildren<PlaySoundAlongSpeedScript>() != null;
 		InitialTime = Time.time;
 		StopPitchChanging = false;
 		StopVolumeChanging = false;

@@ -20,9 +20,9 @@ public class PivotRigidifierVisitor : IWBSituatedObjectVisitor
     {
     	// Only the joint whose connected body is the parent's game object is locked; joints to
     	// other bodies keep their freedom.
-    	ConfigurableJoint[] comps = ((Component)obj.Script).GetComponents<ConfigurableJoint>();
+    	ConfigurableJoint[] comps = obj.Script.GetComponents<ConfigurableJoint>();
     	for(int i = 0; i < comps.Count(); i++){
-	    	if(((Component)(comps[i].connectedBody)).gameObject == ((Component)(obj.Parent.Script)).gameObject){
+	    	if(comps[i].connectedBody.gameObject == obj.Parent.Script.gameObject){
 	    		RigifyAll(comps[i]);
 	    	}
     	}
@@ -42,7 +42,7 @@ public class PivotRigidifierVisitor : IWBSituatedObjectVisitor
     {
     	// A joint with no connected body is attached to the world, so locking it fixes this pivot
     	// in place.
-    	ConfigurableJoint[] comps = ((Component)obj.Script).GetComponents<ConfigurableJoint>();
+    	ConfigurableJoint[] comps = obj.Script.GetComponents<ConfigurableJoint>();
     	for(int i = 0; i < comps.Count(); i++){
 	    	if(comps[i].connectedBody == null){
 	    		RigifyAll(comps[i]);

@@ -9,7 +9,7 @@ public class ShowLvlIDScript : MonoBehaviour {
 		if(_lvlIDText != null)
 		{
 			// Custom levels show no number; otherwise the level ID is shown as text.
-			if(((bool)_lvlIDText == GUIScriptPlay.EditModeStatic) || LoadScenePlay.CurrentLevel.StartsWith("custom"))
+			if(GUIScriptPlay.EditModeStatic || LoadScenePlay.CurrentLevel.StartsWith("custom"))
 				_lvlIDText.text = string.Empty;
 			else
 				_lvlIDText.text = LoadScenePlay.CurrentLevel;

@@ -74,10 +74,9 @@ public class TextBoxScript : MonoBehaviour {
 	public void Start() {
 		if (!_isStarted) {
 			_isStarted = false;
-			FocusableScript componnentFocus = _textBoxFocus;
-			if(componnentFocus != null) {
-					componnentFocus.Focused += PopupTextEdition;
-					componnentFocus.UnFocused += CloseTextEdition;
+			if(_textBoxFocus != null) {
+					_textBoxFocus.Focused += PopupTextEdition;
+					_textBoxFocus.UnFocused += CloseTextEdition;
 			}
 
 			EditionStarted += delegate {
@@ -153,11 +152,10 @@ public class TextBoxScript : MonoBehaviour {
 			}
 			yield return new WaitForSeconds(0);
 		}
-		FocusableScript componnentFocus = _textBoxFocus;
 		// Releases focus once Enter ends editing.
-		if (componnentFocus != null) {
-					componnentFocus.ManualUnFocus();
-					componnentFocus.UnFocus();
+		if (_textBoxFocus != null) {
+					_textBoxFocus.ManualUnFocus();
+					_textBoxFocus.UnFocus();
 		}
 
 		yield return null;

@@ -46,7 +46,7 @@ public class TutorialTextZoneScript : MonoBehaviour
 		_currentLine = 0;
 		// Each character of the newline string is a separator, so "\r\n" yields empty entries,
 		// which the word loop skips.
-		string[] splits = Text.Trim().Split(String.Format("{0}",Environment.NewLine).ToCharArray());
+		string[] splits = Text.Trim().Split(Environment.NewLine.ToCharArray());
 		StringBuilder builder = new StringBuilder(_lines[0]._maxCharCount);
 		int linecounter = 0;
 		foreach(string s in splits)
