@@ -20,17 +20,17 @@ public class SliderGroupScript : MonoBehaviour {
 	public event Action<int> ValueModified;
 
 	/// <summary>
-	/// Lights units below tmp and unlights units above it; unit tmp itself is left as it is. Raises
-	/// ValueModified with tmp.
+	/// Lights units below newValue and unlights units above it; unit newValue itself is left as it
+	/// is. Raises ValueModified with newValue.
 	/// </summary>
-	public void ActionMajSliders(int tmp) {
+	public void ActionMajSliders(int newValue) {
 		for(int i = 0; i < _sliderUnits.Length; ++i) {
-			if(i < tmp && _sliderUnits[i] != null)
+			if(i < newValue && _sliderUnits[i] != null)
 				_sliderUnits[i].ManualToggle();
-			if(i > tmp && _sliderUnits[i] != null)
+			if(i > newValue && _sliderUnits[i] != null)
 				_sliderUnits[i].ManualUntoggle();
 		}
-		Value = tmp;
+		Value = newValue;
 		this.ValueModified (this.Value);
 	}
 

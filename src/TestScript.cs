@@ -56,11 +56,11 @@ public class TestScript : MonoBehaviour {
 			WBSolutionChecker.SolutionCheckerAlgorithm checker = new WBSolutionChecker.SolutionCheckerAlgorithm();
 			// The converter builds the matrix that the checker then tests for a solution, as
 			// SolutionFinder.FindBestSolutionWithoutCases builds it.
-			CaseSuppressor.CaseSuppressorClass cs = new CaseSuppressor.CaseSuppressorClass();
+			CaseSuppressor.CaseSuppressorClass suppressor = new CaseSuppressor.CaseSuppressorClass();
 			converter.AlternateGetMatrix(list.Select(forces => forces.ToArray()).ToArray());
-			cs.NumberOfVariables = converter.NumbOfVariables;
-			cs.NumberOfIntermediaryVariables = converter.NumbOfIntermediaryVariables;
-			cs.DeleteCasesFromMatrix(converter.Matrix);
+			suppressor.NumberOfVariables = converter.NumbOfVariables;
+			suppressor.NumberOfIntermediaryVariables = converter.NumbOfIntermediaryVariables;
+			suppressor.DeleteCasesFromMatrix(converter.Matrix);
 			checker.Matrix = converter.Matrix;
 			Debug.Log("Check : " + checker.CheckIfSolutionExists());
 		}

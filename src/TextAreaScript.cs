@@ -38,19 +38,19 @@ public class TextAreaScript : MonoBehaviour {
 	private void SetTextInRenderMesh(string text) {
 		if (_textMesh != null && _box != null) {
 			_textMesh.text = string.Empty;
-			int afterLastSep = -1;
+			int lastSep = -1;
 			for(int i = 0; i < text.Length; ++i) {
 				// Char 8 counts as a break point along with space, period and comma.
 				if(text[i] == ' ' || text[i] == 8 || text[i] == '.' || text[i] == ',') {
-					afterLastSep = i;
+					lastSep = i;
 				}
 				_textMesh.text += text[i];
 				// When the rendered text sticks out of the box, the part after the last break
 				// point moves to a new line. The break character itself is dropped. A word before
 				// any break point stays whole on its line.
-				if(afterLastSep >= 0 && (_textMesh.renderer.bounds.min.x < _box.bounds.min.x || _textMesh.renderer.bounds.max.x > _box.bounds.max.x)) {
-					string toAdd = _textMesh.text.Substring(afterLastSep + 1, _textMesh.text.Length - afterLastSep-1);
-					_textMesh.text = _textMesh.text.Substring(0, afterLastSep);
+				if(lastSep >= 0 && (_textMesh.renderer.bounds.min.x < _box.bounds.min.x || _textMesh.renderer.bounds.max.x > _box.bounds.max.x)) {
+					string toAdd = _textMesh.text.Substring(lastSep + 1, _textMesh.text.Length - lastSep-1);
+					_textMesh.text = _textMesh.text.Substring(0, lastSep);
 					_textMesh.text += "\n";
 					_textMesh.text += toAdd;
 				}

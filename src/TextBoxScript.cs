@@ -131,23 +131,23 @@ public class TextBoxScript : MonoBehaviour {
 			// ends editing.
 			string input = Input.inputString;
 			for(int i = 0; i < input.Length; ++i) {
-				char tmp = input[i];
+				char typed = input[i];
 				if(Text == null) {
 					Debug.Log ("WATIFOUK ?");
 				}
-				if(tmp == 8) {
+				if(typed == 8) {
 					// Backspace on empty text leaves it empty.
 					Text = Text.Substring(0,Text.Length-1 >= 0 ? Text.Length-1 : 0);
 				}
-				else if(tmp == 10 || tmp == 13) {
+				else if(typed == 10 || typed == 13) {
 					stay = false;
 					break;
 				}
 				else {
-					if(tmp == ' ' && !_whiteSpaces)
+					if(typed == ' ' && !_whiteSpaces)
 						continue;
 					// Goes through the setter, so the length limit and fitting apply to each char.
-					Text += tmp;
+					Text += typed;
 				}
 			}
 			yield return new WaitForSeconds(0);

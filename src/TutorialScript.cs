@@ -366,17 +366,17 @@ public class TutorialScript : MonoBehaviour
 	{
 		if(_tutorialSerializedData == null)
 			return false;
-		XmlTextReader s=new XmlTextReader(new System.IO.StringReader(_tutorialSerializedData.text));
-		s.XmlResolver = null;
+		XmlTextReader reader=new XmlTextReader(new System.IO.StringReader(_tutorialSerializedData.text));
+		reader.XmlResolver = null;
 		System.Xml.Serialization.XmlSerializer serializer;
     	serializer = new System.Xml.Serialization.XmlSerializer(typeof(TutorialData));
     	try {
-        	CurrentTutorialData = (TutorialData)serializer.Deserialize(s);
+        	CurrentTutorialData = (TutorialData)serializer.Deserialize(reader);
     	}
     	catch (InvalidOperationException e) {
         	Debug.LogError("ERROR:  Tutorial Script, smth happenned while deserializing tutorialdata : " + e.Message);
     	}
-    	s.Close();
+    	reader.Close();
 		// Returns false when deserialization failed.
 		return CurrentTutorialData != null;	
 	}

@@ -51,8 +51,8 @@ public class TutorialTextZoneScript : MonoBehaviour
 		int linecounter = 0;
 		foreach(string s in splits)
 		{
-			string sp = LocalisationKit.Instance.Translate("id", WBProfileManager.Instance.GetLang(), s);
-			foreach(string splitWord in sp.Split(" ".ToCharArray()))
+			string translated = LocalisationKit.Instance.Translate("id", WBProfileManager.Instance.GetLang(), s);
+			foreach(string splitWord in translated.Split(" ".ToCharArray()))
 			{
 				if(Regex.IsMatch(splitWord, "^[ \t]+$") || splitWord.Equals(string.Empty))
 					continue;
