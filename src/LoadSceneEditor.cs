@@ -34,7 +34,7 @@ public class LoadSceneEditor : MonoBehaviour {
 			if (GUILayout.Button(string.Format ("Change Level To : {0}",i+1)))
 			{
 				CurrentLevel = (i+1).ToString();
-				Application.LoadLevel (string.Format("WBEditorScene",i));
+				Application.LoadLevel ("WBEditorScene");
 			}
 
 			if ( i % 15 == 14) {
@@ -55,7 +55,7 @@ public class LoadSceneEditor : MonoBehaviour {
 			if (GUILayout.Button(string.Format ("Change Level To : custom_{0}",i+1)))
 			{
 				CurrentLevel = "custom_" + (i+1).ToString();
-				Application.LoadLevel (string.Format("WBEditorScene",i));
+				Application.LoadLevel ("WBEditorScene");
 			}
 
 			if (i % 3 == 2 || i == 9) {
@@ -93,7 +93,7 @@ public class LoadSceneEditor : MonoBehaviour {
 			// Every custom slot is seeded from the same template resource; CurrentLevel is not
 			// used in that resource name.
 			if (CurrentLevel.StartsWith("custom"))
-				xmlLvl = (TextAsset) Resources.Load(string.Format("Levels/lvl_custom_seed",CurrentLevel), typeof(TextAsset));
+				xmlLvl = (TextAsset) Resources.Load("Levels/lvl_custom_seed", typeof(TextAsset));
 			else
 				xmlLvl = (TextAsset) Resources.Load(string.Format("Levels/lvl_{0}",CurrentLevel), typeof(TextAsset));
 
@@ -127,7 +127,7 @@ public class LoadSceneEditor : MonoBehaviour {
 	public static void ResetLevel() {
 		TextAsset xmlLvl = null;
 	
-		xmlLvl = (TextAsset) Resources.Load(string.Format("Levels/lvl_custom_seed",CurrentLevel), typeof(TextAsset));
+		xmlLvl = (TextAsset) Resources.Load("Levels/lvl_custom_seed", typeof(TextAsset));
 		StringReader reader = new StringReader(xmlLvl.text);
 
 		if (reader != null) {

@@ -68,7 +68,7 @@ public class LoadScenePlay : MonoBehaviour {
 				// key; for example, button 5 sets index 4 and key "5".
 				WBLevelManager.Instance.IsCurrentLevelCustom = false;
 				WBLevelManager.Instance.CurrentLevel = i;
-				Application.LoadLevel (string.Format("WBPlayScene",i));
+				Application.LoadLevel ("WBPlayScene");
 			}	
 			
 			if ( i % 15 == 14) {
@@ -90,7 +90,7 @@ public class LoadScenePlay : MonoBehaviour {
 				CurrentLevel = "custom_" + (i+1).ToString();
 				WBLevelManager.Instance.IsCurrentLevelCustom = true;
 				WBLevelManager.Instance.CurrentLevel = i;
-				Application.LoadLevel (string.Format("WBPlayScene",i));
+				Application.LoadLevel ("WBPlayScene");
 			}
 			
 			if (i % 3 == 2 || i == 9) {
@@ -135,7 +135,7 @@ public class LoadScenePlay : MonoBehaviour {
 			TextAsset xmlLvl = null;
 
 			if (CurrentLevel.StartsWith("custom"))  {
-				xmlLvl = (TextAsset) Resources.Load(string.Format("Levels/lvl_custom_seed",CurrentLevel), typeof(TextAsset));
+				xmlLvl = (TextAsset) Resources.Load("Levels/lvl_custom_seed", typeof(TextAsset));
 				// The seed text is encoded as ASCII, so any non-ASCII characters in it turn into
 				// '?'.
 				byte[] byteArray = Encoding.ASCII.GetBytes(xmlLvl.text);
@@ -193,7 +193,7 @@ public class LoadScenePlay : MonoBehaviour {
 	public static void ResetLevel() {
 		TextAsset xmlLvl = null;
 		
-		xmlLvl = (TextAsset) Resources.Load(string.Format("Levels/lvl_custom_seed",CurrentLevel), typeof(TextAsset));
+		xmlLvl = (TextAsset) Resources.Load("Levels/lvl_custom_seed", typeof(TextAsset));
 		StringReader reader = new StringReader(xmlLvl.text);
 		
 		if (reader != null) {
@@ -234,7 +234,7 @@ public class LoadScenePlay : MonoBehaviour {
 
 	public static void SaveTempLevel(WBDataRoot dataroot) {
 		// The single temporary file is shared by all levels and is overwritten on each load.
-		string destinationFilePath = string.Format("{0}/lvl_temporary.xml", Application.persistentDataPath, _currentLevel);
+		string destinationFilePath = string.Format("{0}/lvl_temporary.xml", Application.persistentDataPath);
 		
 		StreamWriter writer = File.CreateText(destinationFilePath);
 		Debug.Log ("Path temp" + destinationFilePath);
