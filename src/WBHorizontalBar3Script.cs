@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Creates its WBHorizontalBar2... data in the constructor, so Data exists before any Unity
+/// Creates its WBHorizontalBar3 data in the constructor, so Data exists before any Unity
 /// callback.
 /// </summary>
 public class WBHorizontalBar3Script : WBHorizontalBarScript
