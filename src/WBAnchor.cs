@@ -72,10 +72,10 @@ public abstract class WBAnchor : WBSituatedObject
   /// Welds the anchor to its parent component with all six axes locked. The anchor first moves to
   /// the parent's z so the joint does not hold the two bodies apart in depth.
   /// </summary>
-  public virtual bool FixJoint(WBPhysicComponent mat)
+  public virtual bool FixJoint(WBPhysicComponent component)
   {
     Script.transform.position = new Vector3(Script.transform.position.x, Script.transform.position.y,
-                                            mat.Script.transform.position.z);
+                                            component.Script.transform.position.z);
     ConfigurableJoint joint = Script.gameObject.AddComponent<ConfigurableJoint>();
     joint.xMotion = ConfigurableJointMotion.Locked;
     joint.yMotion = ConfigurableJointMotion.Locked;
@@ -84,7 +84,7 @@ public abstract class WBAnchor : WBSituatedObject
     joint.angularYMotion = ConfigurableJointMotion.Locked;
     joint.angularZMotion = ConfigurableJointMotion.Locked;
     joint.anchor = Vector3.zero;
-    joint.connectedBody = mat.Script.rigidbody;
+    joint.connectedBody = component.Script.rigidbody;
     return true;
   }
 
@@ -93,9 +93,9 @@ public abstract class WBAnchor : WBSituatedObject
 	/// non-oriented force object may spin about z; bars and oriented force objects keep their
 	/// angle.
 	/// </summary>
-	public virtual bool AttachToJoint(WBPhysicComponent mat)
+	public virtual bool AttachToJoint(WBPhysicComponent child)
 	{
-		mat.Script.transform.position = new Vector3(mat.Script.transform.position.x, mat.Script.transform.position.y,
+		child.Script.transform.position = new Vector3(child.Script.transform.position.x, child.Script.transform.position.y,
 		                                            Script.transform.position.z);
 		ConfigurableJoint joint = Script.gameObject.AddComponent<ConfigurableJoint>();
 		joint.xMotion = ConfigurableJointMotion.Locked;
@@ -103,13 +103,13 @@ public abstract class WBAnchor : WBSituatedObject
 		joint.zMotion = ConfigurableJointMotion.Locked;
 		joint.angularXMotion = ConfigurableJointMotion.Locked;
 		joint.angularYMotion = ConfigurableJointMotion.Locked;
-		if (mat is WBForceObject && !(mat is WBOrientedForceObject))
+		if (child is WBForceObject && !(child is WBOrientedForceObject))
 			joint.angularZMotion = ConfigurableJointMotion.Free;
 		else
 			joint.angularZMotion = ConfigurableJointMotion.Locked;
 
 		joint.anchor = Vector3.zero;
-		joint.connectedBody = mat.Script.rigidbody;
+		joint.connectedBody = child.Script.rigidbody;
 		return true;
 	}
 	/// <summary>

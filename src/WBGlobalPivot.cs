@@ -22,9 +22,9 @@ public class WBGlobalPivot : WBAnchor
   /// ties the pivot to the world while leaving z rotation free. The bar copy is snapped onto the
   /// pivot and stops following the mouse.
   /// </summary>
-  public override bool FixJoint(WBPhysicComponent mat)
+  public override bool FixJoint(WBPhysicComponent component)
   {
-    base.FixJoint(mat);
+    base.FixJoint(component);
     ConfigurableJoint joint = Script.gameObject.AddComponent<ConfigurableJoint>();
     joint.xMotion = ConfigurableJointMotion.Locked;
     joint.yMotion = ConfigurableJointMotion.Locked;

@@ -23,10 +23,10 @@ public class WBInitialGlobalPivot : WBAnchor
     /// No connectedBody is set, so the joint pins the pivot to the world and leaves only rotation
     /// about Z free.
     /// </summary>
-    override public bool FixJoint(WBPhysicComponent mat)
+    override public bool FixJoint(WBPhysicComponent component)
     {
         // Always returns true, whatever the base call returns.
-        base.FixJoint(mat);
+        base.FixJoint(component);
 
         ConfigurableJoint cjoint = ((WBInitialGlobalPivotScript)Script).gameObject.AddComponent<ConfigurableJoint>();
         cjoint.xMotion = ConfigurableJointMotion.Locked;

@@ -20,14 +20,14 @@ public class WBLocalPivot : WBAnchor
     }
 
     /// <summary>
-    /// Joins this pivot to mat's rigidbody with only rotation about Z free, so the pivot and the
+    /// Joins this pivot to the part's rigidbody with only rotation about Z free, so the pivot and the
     /// part turn around each other.
     /// </summary>
-    override public bool FixJoint(WBPhysicComponent mat)
+    override public bool FixJoint(WBPhysicComponent component)
     {
-        // Z always ends 0.3 below mat's Z, whatever it was before. X and Y are kept.
+        // Z always ends 0.3 below the component's Z, whatever it was before. X and Y are kept.
         var p = ((WBLocalPivotScript)Script).transform.position;
-        ((WBLocalPivotScript)Script).transform.position = new Vector3(p.x, p.y, ((WBPhysicComponentScript)mat.Script).transform.position.z - 0.3f);
+        ((WBLocalPivotScript)Script).transform.position = new Vector3(p.x, p.y, ((WBPhysicComponentScript)component.Script).transform.position.z - 0.3f);
 
         ConfigurableJoint cjoint = ((WBLocalPivotScript)Script).gameObject.AddComponent<ConfigurableJoint>();
         cjoint.xMotion = ConfigurableJointMotion.Locked;
@@ -37,7 +37,7 @@ public class WBLocalPivot : WBAnchor
         cjoint.angularYMotion = ConfigurableJointMotion.Locked;
         cjoint.angularZMotion = ConfigurableJointMotion.Free;
         cjoint.anchor = Vector3.zero;
-        cjoint.connectedBody = ((WBPhysicComponentScript)mat.Script).rigidbody;
+        cjoint.connectedBody = ((WBPhysicComponentScript)component.Script).rigidbody;
 
         return true;
     }
