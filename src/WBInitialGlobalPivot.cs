@@ -28,7 +28,7 @@ public class WBInitialGlobalPivot : WBAnchor
         // Always returns true, whatever the base call returns.
         base.FixJoint(component);
 
-        ConfigurableJoint cjoint = ((WBInitialGlobalPivotScript)Script).gameObject.AddComponent<ConfigurableJoint>();
+        ConfigurableJoint cjoint = Script.gameObject.AddComponent<ConfigurableJoint>();
         cjoint.xMotion = ConfigurableJointMotion.Locked;
         cjoint.yMotion = ConfigurableJointMotion.Locked;
         cjoint.zMotion = ConfigurableJointMotion.Locked;
@@ -90,14 +90,14 @@ public class WBInitialGlobalPivot : WBAnchor
     public override bool StartRecursively()
     {
         // The sound component is optional, so prefabs without it start silently.
-        var sound = ((WBInitialGlobalPivotScript)Script).GetComponent<PlaySoundAlongSpeedScript>();
+        var sound = Script.GetComponent<PlaySoundAlongSpeedScript>();
         if (sound != null) sound.Play();
         return base.StartRecursively();
     }
 
     public override bool StopRecursively()
     {
-        var sound = ((WBInitialGlobalPivotScript)Script).GetComponent<PlaySoundAlongSpeedScript>();
+        var sound = Script.GetComponent<PlaySoundAlongSpeedScript>();
         if (sound != null) sound.Stop();
         return base.StopRecursively();
     }

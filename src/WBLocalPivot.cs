@@ -26,10 +26,10 @@ public class WBLocalPivot : WBAnchor
     override public bool FixJoint(WBPhysicComponent component)
     {
         // Z always ends 0.3 below the component's Z, whatever it was before. X and Y are kept.
-        var p = ((WBLocalPivotScript)Script).transform.position;
-        ((WBLocalPivotScript)Script).transform.position = new Vector3(p.x, p.y, ((WBPhysicComponentScript)component.Script).transform.position.z - 0.3f);
+        var p = Script.transform.position;
+        Script.transform.position = new Vector3(p.x, p.y, component.Script.transform.position.z - 0.3f);
 
-        ConfigurableJoint cjoint = ((WBLocalPivotScript)Script).gameObject.AddComponent<ConfigurableJoint>();
+        ConfigurableJoint cjoint = Script.gameObject.AddComponent<ConfigurableJoint>();
         cjoint.xMotion = ConfigurableJointMotion.Locked;
         cjoint.yMotion = ConfigurableJointMotion.Locked;
         cjoint.zMotion = ConfigurableJointMotion.Locked;
@@ -37,7 +37,7 @@ public class WBLocalPivot : WBAnchor
         cjoint.angularYMotion = ConfigurableJointMotion.Locked;
         cjoint.angularZMotion = ConfigurableJointMotion.Free;
         cjoint.anchor = Vector3.zero;
-        cjoint.connectedBody = ((WBPhysicComponentScript)component.Script).rigidbody;
+        cjoint.connectedBody = component.Script.rigidbody;
 
         return true;
     }
@@ -122,14 +122,14 @@ public class WBLocalPivot : WBAnchor
     public override bool StartRecursively()
     {
         // The sound component is optional, so prefabs without it start silently.
-        var sound = ((WBLocalPivotScript)Script).GetComponent<PlaySoundAlongSpeedScript>();
+        var sound = Script.GetComponent<PlaySoundAlongSpeedScript>();
         if(sound != null) sound.Play();
         return base.StartRecursively();
     }
 
     public override bool StopRecursively()
     {
-        var sound = ((WBLocalPivotScript)Script).GetComponent<PlaySoundAlongSpeedScript>();
+        var sound = Script.GetComponent<PlaySoundAlongSpeedScript>();
         if (sound != null) sound.Stop();
         return base.StopRecursively();
     }

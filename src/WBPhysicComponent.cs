@@ -50,7 +50,7 @@ public abstract class WBPhysicComponent : WBSituatedObject
     /// </summary>
     public virtual bool StartRecursively()
     {
-        ((WBPhysicComponentScript)Script).rigidbody.isKinematic = false;
+        Script.rigidbody.isKinematic = false;
         foreach (WBAnchor anchor in this.Anchors)
         {
             anchor.StartRecursively();
@@ -63,7 +63,7 @@ public abstract class WBPhysicComponent : WBSituatedObject
     /// </summary>
     public virtual bool StopRecursively()
     {
-        ((WBPhysicComponentScript)Script).rigidbody.isKinematic = true;
+        Script.rigidbody.isKinematic = true;
         foreach (WBAnchor anchor in this.Anchors)
         {
             anchor.StopRecursively();
@@ -81,14 +81,14 @@ public abstract class WBPhysicComponent : WBSituatedObject
         if (Parent != null)
         {
             Parent.AttachedObjects.Remove(this);
-            var listJoint = ((WBAnchorScript)Parent.Script).GetComponents<ConfigurableJoint>().Where(joint => joint.connectedBody == ((WBPhysicComponentScript)Script).rigidbody);
+            var listJoint = Parent.Script.GetComponents<ConfigurableJoint>().Where(joint => joint.connectedBody == Script.rigidbody);
 
             foreach (ConfigurableJoint joint in listJoint)
             {
                 UnityEngine.Object.Destroy(joint);
             }
         }
-        UnityEngine.Object.Destroy(((WBPhysicComponentScript)Script).gameObject);
+        UnityEngine.Object.Destroy(Script.gameObject);
         return true;
     }
 

@@ -75,7 +75,7 @@ public abstract class WBPulley : WBPhysicComponent
         List<WBPhysicComponent> childObjects = anchor.AttachedObjects;
         // Bars already on the anchor, this pulley and the anchor's parent are left out, so
         // touching them does not count as overlap.
-        List<WBBarScript> otherobjects = ((IEnumerable<Object>)Object.FindSceneObjectsOfType(typeof(WBBarScript))).Cast<WBBarScript>()
+        List<WBBarScript> otherobjects = Object.FindSceneObjectsOfType(typeof(WBBarScript)).Cast<WBBarScript>()
             .Where(obj => !childObjects.Contains(obj.Data) 
             && !obj.Data.Equals(this) && !obj.Data.Equals(anchor.Parent)).ToList();
 
