@@ -45,11 +45,10 @@ public class WBGlobalPivot : WBAnchor
   /// </summary>
   public override List<List<WBForce>> GetForcesList(List<List<WBForce>> list, int currentList, ref int currentId)
   {
-    var forces = list;
     // IdSum is the variable associated to the Global Pivot
     int IdSumX = IdGenerator.Instance.GetNewID();
     int IdSumY = IdGenerator.Instance.GetNewID();
-    forces[currentList].Add(new WBForce()
+    list[currentList].Add(new WBForce()
     {
       Decomposed = false,
       ForceObject = false,
@@ -76,9 +75,9 @@ public class WBGlobalPivot : WBAnchor
     // Each call receives the same list, so all forces accumulate in it.
     foreach (WBPhysicComponent phys in AttachedObjects)
     {
-      forces = phys.GetForcesList(list, currentList, ref currentId);
+      list = phys.GetForcesList(list, currentList, ref currentId);
     }
-    return forces;
+    return list;
   }
 
   public override void Accept(IWBSituatedObjectVisitor visitor)

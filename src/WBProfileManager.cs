@@ -289,15 +289,13 @@ public class WBProfileManager
 	/// </summary>
 	private int CountAchievments()
 	{
-		int val = ListOfProfiles[CurrentProfile].OriginalLevelsStatus.Aggregate(0, (acc, lvl) => 
+		return ListOfProfiles[CurrentProfile].OriginalLevelsStatus.Aggregate(0, (acc, lvl) => 
 			{ 
 				if (lvl.MaxAchieved) acc++;
 				if (lvl.MinAchieved) acc++;
 				if (lvl.Achieved) acc++;
 				return acc;
 			});
-			
-		return val;
 	}
 			
 	public void LoadedLevel(string levelName)
