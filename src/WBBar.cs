@@ -82,9 +82,9 @@ public abstract class WBBar : WBPhysicComponent
         && (anchor.Parent == null ||
                             anchor.Parent is WBPulley ||             // and the anchor is not linked to a bar that is not a pulley
           ((anchor.Parent.OccupiedPuts.Count (v1 => OccupiedPuts.Count (v2 => v1.x == v2.x && v1.y == v2.y)==1)) == 1)) // If the anchor is still not made available
-            && anchor.AttachedObjects.All (dynamicEltarget => 
-                                            dynamicEltarget.OccupiedPuts.Count (v2 => OccupiedPuts.Count (v1 => v1.x == v2.x && v1.y == v2.y) == 1) == 1
-                                            || dynamicEltarget is WBForceObject) // and the anchor is not linked to another bar OR it is linked to one or more force objects, in which case it is still valid
+            && anchor.AttachedObjects.All (attachedObject => 
+                                            attachedObject.OccupiedPuts.Count (v2 => OccupiedPuts.Count (v1 => v1.x == v2.x && v1.y == v2.y) == 1) == 1
+                                            || attachedObject is WBForceObject) // and the anchor is not linked to another bar OR it is linked to one or more force objects, in which case it is still valid
             && OccupiedPuts.All (put => otherobjects.All (obj => obj.Data.OccupiedPuts.All (put2 => 
                                                (put.x != put2.x || put.y != put2.y)))); // and the bar does not slide on other bars
     }

@@ -154,9 +154,9 @@ public abstract class WBForceObject : WBPhysicComponent
                                              // and there is no other force object on this anchor
       anchor.AttachedObjects.All(elt => !(elt is WBForceObject)) &&
       // and the force object does not slide on another one
-      Object.FindSceneObjectsOfType(typeof(WBForceObjectScript)).Cast<WBForceObjectScript>().All(fobjs =>
-                fobjs.Data.OccupiedPuts.All(put => (put.x != X || put.y != Y)) ||
-                fobjs.Data == this);
+      Object.FindSceneObjectsOfType(typeof(WBForceObjectScript)).Cast<WBForceObjectScript>().All(forceObject =>
+                forceObject.Data.OccupiedPuts.All(put => (put.x != X || put.y != Y)) ||
+                forceObject.Data == this);
   }
 
   public override bool AddAnchor (WBAnchor anchor)
